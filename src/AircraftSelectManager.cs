@@ -53,7 +53,7 @@ public class AircraftSelectManager : MonoBehaviour {
 	/// </summary>
 	private void ShowHideButtons(){
 		
-		if (GlobalGeneric.gameMode == GlobalGeneric.GameMode.Offline) {
+		if (GlobalGeneric.gameMode == GameModeManager.GameMode.Free) {
 			if(position>0){
 				btnSelect.SetActive(false);
 				btnFullVersion.SetActive(true);

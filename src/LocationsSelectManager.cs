@@ -118,7 +118,7 @@ public class LocationsSelectManager : MonoBehaviour {
 	}
 
 	void ShowHideButtons(){
-		if (GlobalGeneric.gameMode == GlobalGeneric.version.DEMO) {
+		if (GlobalGeneric.gameMode == GameModeManager.GameMode.Free) {
 
 			// In demo mode only positions 0 and 1 can be selected; beyond that the full version
 			// button replaces Select.

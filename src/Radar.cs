@@ -28,7 +28,7 @@ public class Radar : MonoBehaviour {
 		InvokeRepeating("SlowUpdate", 0, 2f);
 		
 		//set display unit
-		if(GlobalGeneric.instrumentType == GlobalGeneric.InstrumentType.English){
+		if(GlobalGeneric.instrumentType == GlobalGeneric.InstrumentType.Imperial){
 			// English units show nautical miles, otherwise kilometres.
 			distConvFact = 0.000539957f;
 			unit = "nm";

@@ -1,0 +1,105 @@
+// Stand-in for Unity's Input: the device's tilt, axes, touches and mouse, all fed by the host between frames.
+using System.Collections.Generic;
+
+namespace UnityEngine {
+	public enum TouchPhase {
+		Began,
+		Moved,
+		Stationary,
+		Ended,
+		Canceled
+	}
+
+	/// <summary>One finger on the screen, in pixels from the bottom left.</summary>
+	public struct Touch {
+		public int fingerId { get; internal set; }
+		public Vector2 position { get; internal set; }
+		/// <summary>Movement since the last frame.</summary>
+		public Vector2 deltaPosition { get; internal set; }
+		public TouchPhase phase { get; internal set; }
+	}
+
+	public static class Input {
+		static Dictionary<string, float> axes = new Dictionary<string, float>();
+		static Touch[] current = new Touch[0];
+		static bool[] held = new bool[3], down = new bool[3], up = new bool[3];
+
+		static Input() {
+			Engine.Resetting += Reset;
+		}
+
+		/// <summary>The device's acceleration in g; lying flat, face up, it reads (0, 0, -1).</summary>
+		public static Vector3 acceleration { get; internal set; }
+
+		public static Vector3 mousePosition { get; internal set; }
+
+		/// <summary>An axis's value as the host holds it; 0 when it holds none.</summary>
+		public static float GetAxis(string axisName) {
+			float v;
+			return axes.TryGetValue(axisName, out v) ? v : 0f;
+		}
+
+		public static Touch[] touches {
+			get { return (Touch[])current.Clone(); }
+		}
+
+		public static int touchCount {
+			get { return current.Length; }
+		}
+
+		public static Touch GetTouch(int index) {
+			return current[index];
+		}
+
+		public static bool GetMouseButton(int button) {
+			return held[button];
+		}
+
+		public static bool GetMouseButtonDown(int button) {
+			return down[button];
+		}
+
+		public static bool GetMouseButtonUp(int button) {
+			return up[button];
+		}
+
+		internal static void SetAxis(string axisName, float value) {
+			axes[axisName] = Mathf.Clamp(value, -1f, 1f);
+		}
+
+		/// <summary>This frame's touches; a moved finger's deltaPosition, when not given, is worked out from the last frame.</summary>
+		internal static void SetTouches(Touch[] t) {
+			Touch[] next = (Touch[])t.Clone();
+			for (int i = 0; i < next.Length; i++) {
+				if (next[i].phase != TouchPhase.Moved || next[i].deltaPosition != Vector2.zero) continue;
+				foreach (Touch old in current) {
+					if (old.fingerId == next[i].fingerId) next[i].deltaPosition = next[i].position - old.position;
+				}
+			}
+			current = next;
+		}
+
+		/// <summary>Presses or lifts a mouse button (0 left, 1 right, 2 middle) for the coming frame.</summary>
+		internal static void SetMouseButton(int button, bool pressed) {
+			if (held[button] == pressed) return;
+			held[button] = pressed;
+			if (pressed) down[button] = true;
+			else up[button] = true;
+		}
+
+		/// <summary>Called by the host after each frame: the mouse's down and up flags last one frame.</summary>
+		internal static void EndFrame() {
+			for (int i = 0; i < down.Length; i++) down[i] = up[i] = false;
+		}
+
+		internal static void Reset() {
+			axes.Clear();
+			current = new Touch[0];
+			held = new bool[3];
+			down = new bool[3];
+			up = new bool[3];
+			acceleration = Vector3.zero;
+			mousePosition = Vector3.zero;
+		}
+	}
+}

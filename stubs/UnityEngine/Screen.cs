@@ -1,0 +1,23 @@
+// Stand-in for Unity's Screen, RenderSettings and SleepTimeout: the phone's screen size and the scene's fog, as plain state.
+namespace UnityEngine {
+	public static class Screen {
+		public static int width = 1024;
+		public static int height = 768;
+		public static int sleepTimeout = SleepTimeout.SystemSetting;
+		public static bool autorotateToLandscapeLeft = true;
+		public static bool autorotateToLandscapeRight = true;
+		public static bool autorotateToPortrait = true;
+		public static bool autorotateToPortraitUpsideDown = true;
+	}
+
+	public static class RenderSettings {
+		public static bool fog;
+		public static Color fogColor = Color.gray;
+		public static float fogDensity = 0.01f;
+	}
+
+	public static class SleepTimeout {
+		public const int NeverSleep = -1;
+		public const int SystemSetting = -2;
+	}
+}
