@@ -6,6 +6,7 @@ using System.IO;
 using System.Text;
 using System.Threading;
 using UnityEngine;
+using Object = UnityEngine.Object;
 
 public class Phone {
 	class Finger {

@@ -14,6 +14,11 @@ public class TextureManager : MonoBehaviour
 
 	public GameModeManager.GameMode gameMode;
 
+	private void Start()
+	{
+		ApplySettings();
+	}
+
 	private void ApplySettings()
 	{
 		// The texture is applied only when both the distribution and the mode match this

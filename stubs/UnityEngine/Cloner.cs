@@ -94,6 +94,20 @@ namespace UnityEngine {
 			if (b != null && !b.enabled) ((Behaviour)target).SetEnabledRaw(false);
 		}
 
+		/// <summary>As Unity's serializer leaves them: a script's serialized strings, arrays, lists and plain classes are never null.</summary>
+		internal static void FillSerialized(Component c) {
+			for (Type t = c.GetType(); t != null && !IsEngineType(t); t = t.BaseType) {
+				foreach (FieldInfo f in t.GetFields(Fields)) {
+					if (f.IsInitOnly || (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null)) continue;
+					if (!Serialized(f.FieldType) || f.GetValue(c) != null || typeof(Object).IsAssignableFrom(f.FieldType)) continue;
+					Type ft = f.FieldType;
+					if (ft == typeof(string)) f.SetValue(c, "");
+					else if (ft.IsArray) f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0));
+					else if (!ft.IsValueType) f.SetValue(c, Activator.CreateInstance(ft));
+				}
+			}
+		}
+
 		// What Unity would serialize on a script: plain values, strings, enums, structs, objects, and arrays and lists of them.
 		static bool Serialized(Type t) {
 			if (t.IsPrimitive || t.IsEnum || t == typeof(string) || t.IsValueType) return true;

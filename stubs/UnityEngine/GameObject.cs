@@ -84,6 +84,7 @@ namespace UnityEngine {
 
 		public Component AddComponent(Type type) {
 			Component c = (Component)Activator.CreateInstance(type, true);
+			Cloner.FillSerialized(c);
 			c.Attach(this);
 			components.Add(c);
 			foreach (object a in type.GetCustomAttributes(typeof(RequireComponent), true)) {

@@ -1,0 +1,5 @@
+// placeholder
+public static class AircraftsScene {
+	public static void Build() {
+	}
+}

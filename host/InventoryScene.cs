@@ -1,0 +1,5 @@
+// placeholder
+public static class InventoryScene {
+	public static void Build() {
+	}
+}

@@ -1,0 +1,5 @@
+// placeholder
+public static class LocationsScene {
+	public static void Build() {
+	}
+}

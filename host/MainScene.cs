@@ -1,0 +1,5 @@
+// placeholder
+public static class MainScene {
+	public static void Build() {
+	}
+}

@@ -1,0 +1,5 @@
+// placeholder
+public static class Prefabs {
+	public static void Register() {
+	}
+}

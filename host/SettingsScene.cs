@@ -1,0 +1,5 @@
+// placeholder
+public static class SettingsScene {
+	public static void Build() {
+	}
+}
