@@ -26,6 +26,21 @@ public class IntroTests {
 	}
 
 	[Fact]
+	public void FreeAndroidBuildStoresTheFreeLinkAndDemoMode() {
+		Engine.Reset();
+		Engine.RegisterScene("free", () => {
+			GameModeManager gmm = new GameObject("GameModeManager").AddComponent<GameModeManager>();
+			gmm.gameMode = GameModeManager.GameMode.Free;
+			gmm.devPlatform = GameModeManager.DevicePlatform.Android;
+		});
+		Engine.LoadScene("free");
+		Engine.Frame(Phone.FrameTime);
+		Assert.Equal(1, PlayerPrefs.GetInt(Utils.keyDemoMode));
+		Assert.Equal(Utils.AND_FREE_AppStoreURL, PlayerPrefs.GetString(Utils.keyAppStoreURL));
+		Assert.Equal(Utils.AND_FULL_AppStoreURL, PlayerPrefs.GetString(Utils.keyAppStoreURL_Full));
+	}
+
+	[Fact]
 	public void SkipFlagIsUsedOnceAndReturnMessageHidesAfterFiveSeconds() {
 		using (Game game = new Game("intro", "keySkipSplash int 1", "keyReturnMessage string Bye")) {
 			string screen = game.Run("wait 0.5", "show");
