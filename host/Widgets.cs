@@ -28,6 +28,7 @@ public static class Widgets {
 		foreach (Object o in Object.FindObjectsOfType(typeof(UISlider))) sb.AppendLine("  slider " + o.name + ": " + ((UISlider)o).sliderValue.ToString("0.00", CultureInfo.InvariantCulture));
 		foreach (Object o in Object.FindObjectsOfType(typeof(UICheckbox))) sb.AppendLine("  checkbox " + o.name + ": " + (((UICheckbox)o).isChecked ? "on" : "off"));
 		foreach (Object o in Object.FindObjectsOfType(typeof(UIPopupList))) sb.AppendLine("  popup " + o.name + ": " + ((UIPopupList)o).selection);
+		if (UIItemSlot.draggedItem != null) sb.AppendLine("  cursor: " + UIItemSlot.draggedItem.name);
 		foreach (Object o in Object.FindObjectsOfType(typeof(UIButtonMessage))) sb.AppendLine("  button " + o.name);
 	}
 }

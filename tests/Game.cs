@@ -17,6 +17,18 @@ public sealed class Game : IDisposable {
 		phone.Boot(scene);
 	}
 
+	Game(string scene, string prefsPath) {
+		this.prefsPath = prefsPath;
+		phone = new Phone(output, true, prefsPath);
+		phone.Boot(scene);
+	}
+
+	/// <summary>Quits this host (it saves the prefs file) and starts a new one at the scene with the same file.</summary>
+	public Game Restart(string scene) {
+		phone.Quit();
+		return new Game(scene, prefsPath);
+	}
+
 	/// <summary>Runs the typed lines and returns what the host printed meanwhile.</summary>
 	public string Run(params string[] lines) {
 		int from = output.GetStringBuilder().Length;
