@@ -11,6 +11,7 @@ public class VSI : MonoBehaviour {
 	public bool isReverse;
 	
 	public Transform indicator;
+	public SimAircraft aircraft;
 	
 	private float vs;
 
@@ -19,7 +20,8 @@ public class VSI : MonoBehaviour {
   }
 
 	void SlowUpdate() {
-		// vs is never assigned in this class, so the needle sits at maxAngle * minAngle.
+		// Metres per second to feet per minute.
+		vs = aircraft.vFuseGndSpeed.y * 196.85f;
 		float angle = maxAngle * (vs / maxSpeed_fpm + minAngle);
 		if(Mathf.Abs(angle)>maxAngle){
 			angle = Mathf.Sign(angle) * maxAngle;
