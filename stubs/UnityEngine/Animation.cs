@@ -158,7 +158,7 @@ namespace UnityEngine {
 
 		/// <summary>Called by the frame loop: each enabled Animation of an active object moves its enabled states on by dt.</summary>
 		internal static void AdvanceAll(float dt) {
-			foreach (Object o in FindObjectsOfType(typeof(Animation))) {
+			foreach (Object o in Engine.Found(typeof(Animation))) {
 				Animation a = (Animation)o;
 				if (!a.enabled) continue;
 				foreach (AnimationState s in a.states) {

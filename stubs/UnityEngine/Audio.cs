@@ -104,7 +104,7 @@ namespace UnityEngine {
 			get { return paused; }
 			set {
 				if (paused == value) return;
-				foreach (Object o in FindObjectsOfType(typeof(AudioSource))) ((AudioSource)o).Advance();
+				foreach (Object o in Engine.Found(typeof(AudioSource))) ((AudioSource)o).Advance();
 				paused = value;
 			}
 		}

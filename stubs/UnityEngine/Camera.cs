@@ -75,10 +75,9 @@ namespace UnityEngine {
 		/// <summary>The first enabled camera tagged MainCamera on an active object.</summary>
 		public static Camera main {
 			get {
-				foreach (GameObject go in GameObject.FindGameObjectsWithTag("MainCamera")) {
-					foreach (Component c in go.GetComponents(typeof(Camera))) {
-						if (((Camera)c).enabled) return (Camera)c;
-					}
+				foreach (GameObject go in GameObject.Tagged("MainCamera")) {
+					Camera c = (Camera)go.GetComponent(typeof(Camera));
+					if (c != null && c.enabled) return c;
 				}
 				return null;
 			}
@@ -93,7 +92,7 @@ namespace UnityEngine {
 		public static Camera[] allCameras {
 			get {
 				List<Camera> list = new List<Camera>();
-				foreach (Object o in FindObjectsOfType(typeof(Camera))) {
+				foreach (Object o in Engine.Found(typeof(Camera))) {
 					if (((Camera)o).enabled) list.Add((Camera)o);
 				}
 				// OrderBy is stable: equal depths keep scene order.

@@ -2,6 +2,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq.Expressions;
 using System.Reflection;
 
 namespace UnityEngine {
@@ -25,8 +26,15 @@ namespace UnityEngine {
 		static List<Doomed> doomed = new List<Doomed>();
 		static List<MonoBehaviour> pendingAwake = new List<MonoBehaviour>();
 		static List<KeyValuePair<string, Action>> scenes = new List<KeyValuePair<string, Action>>();
-		static Dictionary<string, MethodInfo> methodCache = new Dictionary<string, MethodInfo>();
+		static Dictionary<(Type, string, bool), MethodInfo> methodCache = new Dictionary<(Type, string, bool), MethodInfo>();
+		static Dictionary<MethodInfo, Func<object, object>> invokers = new Dictionary<MethodInfo, Func<object, object>>();
 		static int deferDepth;
+		static List<GameObject> sceneSnapshot;
+		static int snapshotVersion = -1;
+		/// <summary>Counts changes to what is in the scene and active, so finds can reuse their last answer.</summary>
+		internal static int version;
+		static Dictionary<Type, Object[]> found = new Dictionary<Type, Object[]>();
+		internal static Dictionary<string, GameObject[]> tagged = new Dictionary<string, GameObject[]>();
 		static string pendingScene;
 		static float fixedAccum;
 
@@ -49,6 +57,7 @@ namespace UnityEngine {
 			pendingAwake.Clear();
 			scenes.Clear();
 			deferDepth = 0;
+			Changed();
 			pendingScene = null;
 			fixedAccum = 0f;
 			buildingAssets = false;
@@ -108,11 +117,33 @@ namespace UnityEngine {
 
 		internal static void Register(GameObject go) {
 			sceneObjects.Add(go);
+			Changed();
 		}
 
+		internal static void Changed() {
+			version++;
+			found.Clear();
+			tagged.Clear();
+		}
+
+		/// <summary>FindObjectsOfType without the copy, for the engine's own loops.</summary>
+		internal static Object[] Found(Type type) {
+			Object[] cached;
+			if (!found.TryGetValue(type, out cached)) {
+				cached = Object.Find(type);
+				found[type] = cached;
+			}
+			return cached;
+		}
+
+		/// <summary>The scene's objects as of the last change; callers must not change the list.</summary>
 		internal static List<GameObject> SceneObjects() {
-			sceneObjects.RemoveAll(g => g.destroyed);
-			return new List<GameObject>(sceneObjects);
+			if (snapshotVersion != version) {
+				sceneObjects.RemoveAll(g => g.destroyed);
+				sceneSnapshot = new List<GameObject>(sceneObjects);
+				snapshotVersion = version;
+			}
+			return sceneSnapshot;
 		}
 
 		internal static Type FindType(string name) {
@@ -138,6 +169,7 @@ namespace UnityEngine {
 		}
 
 		internal static void ComponentAdded(Component c) {
+			Changed();
 			MonoBehaviour mb = c as MonoBehaviour;
 			if (mb == null) return;
 			behaviours.Add(mb);
@@ -166,6 +198,7 @@ namespace UnityEngine {
 		}
 
 		internal static void ActivationChanged(GameObject go, bool now) {
+			Changed();
 			List<GameObject> all = new List<GameObject>();
 			go.transform.CollectHierarchy(all);
 			foreach (GameObject g in all) {
@@ -192,7 +225,7 @@ namespace UnityEngine {
 		}
 
 		internal static MethodInfo FindMethod(Type type, string name, bool oneArg) {
-			string key = type.FullName + "." + name + (oneArg ? "/1" : "/0");
+			(Type, string, bool) key = (type, name, oneArg);
 			MethodInfo found;
 			if (methodCache.TryGetValue(key, out found)) return found;
 			for (Type t = type; t != null && found == null && t != typeof(MonoBehaviour); t = t.BaseType) {
@@ -212,7 +245,7 @@ namespace UnityEngine {
 			MethodInfo m = FindMethod(mb.GetType(), name, args.Length == 1);
 			if (m == null) return null;
 			try {
-				object result = m.Invoke(mb, args.Length == 0 ? null : args);
+				object result = args.Length == 0 ? Invoker(m)(mb) : m.Invoke(mb, args);
 				if (result is IEnumerator) return StartCoroutine(mb, (IEnumerator)result);
 				return result;
 			} catch (TargetInvocationException e) {
@@ -223,12 +256,25 @@ namespace UnityEngine {
 			return null;
 		}
 
+		// A compiled call of a method without parameters, as reflection's Invoke is slow for every frame.
+		static Func<object, object> Invoker(MethodInfo m) {
+			Func<object, object> call;
+			if (invokers.TryGetValue(m, out call)) return call;
+			ParameterExpression target = Expression.Parameter(typeof(object));
+			Expression body = Expression.Call(Expression.Convert(target, m.DeclaringType), m);
+			body = m.ReturnType == typeof(void) ? (Expression)Expression.Block(body, Expression.Constant(null)) : Expression.Convert(body, typeof(object));
+			call = Expression.Lambda<Func<object, object>>(body, target).Compile();
+			invokers[m] = call;
+			return call;
+		}
+
 		static bool Runs(MonoBehaviour mb) {
 			return !mb.destroyed && mb.enabled && mb.awoken && mb.gameObject.activeInHierarchy;
 		}
 
 		static void RunStarts() {
-			foreach (MonoBehaviour mb in behaviours.ToArray()) {
+			for (int i = 0; i < behaviours.Count; i++) {
+				MonoBehaviour mb = behaviours[i];
 				if (!mb.started && Runs(mb)) {
 					mb.started = true;
 					Call(mb, "Start");
@@ -236,8 +282,10 @@ namespace UnityEngine {
 			}
 		}
 
+		// The list only grows during a frame, so those added meanwhile wait for the next one.
 		static void CallAll(string name) {
-			foreach (MonoBehaviour mb in behaviours.ToArray()) {
+			for (int i = 0, n = behaviours.Count; i < n; i++) {
+				MonoBehaviour mb = behaviours[i];
 				if (mb.started && Runs(mb)) Call(mb, name);
 			}
 		}
@@ -391,6 +439,7 @@ namespace UnityEngine {
 
 		internal static void DestroyNow(Object obj) {
 			if (ReferenceEquals(obj, null) || obj.destroyed) return;
+			Changed();
 			GameObject go = obj as GameObject;
 			if (go != null) {
 				List<GameObject> all = new List<GameObject>();

@@ -11,7 +11,7 @@ namespace UnityEngine {
 		bool selfActive = true;
 		Transform trans;
 
-		public string tag = "Untagged";
+		string objTag = "Untagged";
 		public int layer;
 		public bool isStatic;
 
@@ -33,6 +33,14 @@ namespace UnityEngine {
 
 		public Transform transform {
 			get { return trans; }
+		}
+
+		public string tag {
+			get { return objTag; }
+			set {
+				objTag = value;
+				Engine.Changed();
+			}
 		}
 
 		public GameObject gameObject {
@@ -154,11 +162,21 @@ namespace UnityEngine {
 		}
 
 		public static GameObject[] FindGameObjectsWithTag(string tag) {
-			List<GameObject> found = new List<GameObject>();
-			foreach (GameObject go in Engine.SceneObjects()) {
-				if (go.tag == tag && go.activeInHierarchy) found.Add(go);
+			return (GameObject[])Tagged(tag).Clone();
+		}
+
+		/// <summary>The active scene objects with that tag, without the copy, for the engine's own loops.</summary>
+		internal static GameObject[] Tagged(string tag) {
+			GameObject[] cached;
+			if (!Engine.tagged.TryGetValue(tag, out cached)) {
+				List<GameObject> found = new List<GameObject>();
+				foreach (GameObject go in Engine.SceneObjects()) {
+					if (go.objTag == tag && go.activeInHierarchy) found.Add(go);
+				}
+				cached = found.ToArray();
+				Engine.tagged[tag] = cached;
 			}
-			return found.ToArray();
+			return cached;
 		}
 
 		public void SendMessage(string methodName) {
@@ -251,14 +269,23 @@ namespace UnityEngine {
 			}
 		}
 
+		static Dictionary<(Type, string), List<MethodInfo>> candidates = new Dictionary<(Type, string), List<MethodInfo>>();
+
 		static MethodInfo Find(Type type, string name, object value) {
-			for (Type t = type; t != null && t != typeof(MonoBehaviour); t = t.BaseType) {
-				foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
-					if (m.Name != name) continue;
-					ParameterInfo[] ps = m.GetParameters();
-					if (ps.Length == 0) return m;
-					if (ps.Length == 1 && (value == null ? !ps[0].ParameterType.IsValueType : ps[0].ParameterType.IsInstanceOfType(value))) return m;
+			List<MethodInfo> list;
+			if (!candidates.TryGetValue((type, name), out list)) {
+				list = new List<MethodInfo>();
+				for (Type t = type; t != null && t != typeof(MonoBehaviour); t = t.BaseType) {
+					foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
+						if (m.Name == name) list.Add(m);
+					}
 				}
+				candidates[(type, name)] = list;
+			}
+			foreach (MethodInfo m in list) {
+				ParameterInfo[] ps = m.GetParameters();
+				if (ps.Length == 0) return m;
+				if (ps.Length == 1 && (value == null ? !ps[0].ParameterType.IsValueType : ps[0].ParameterType.IsInstanceOfType(value))) return m;
 			}
 			return null;
 		}

@@ -88,6 +88,10 @@ namespace UnityEngine {
 
 		/// <summary>Active components (or objects) of that type in the scene; assets are left out.</summary>
 		public static Object[] FindObjectsOfType(Type type) {
+			return (Object[])Engine.Found(type).Clone();
+		}
+
+		internal static Object[] Find(Type type) {
 			List<Object> found = new List<Object>();
 			foreach (GameObject go in Engine.SceneObjects()) {
 				if (!go.activeInHierarchy) continue;

@@ -80,7 +80,7 @@ namespace UnityEngine {
 
 		static List<Collider> LiveColliders() {
 			List<Collider> live = new List<Collider>();
-			foreach (Object o in Object.FindObjectsOfType(typeof(Collider))) {
+			foreach (Object o in Engine.Found(typeof(Collider))) {
 				Collider c = (Collider)o;
 				if (c.Live) live.Add(c);
 			}
@@ -129,7 +129,7 @@ namespace UnityEngine {
 					groundAabb.Add(b.Aabb());
 				}
 			}
-			foreach (Object o in Object.FindObjectsOfType(typeof(Rigidbody))) {
+			foreach (Object o in Engine.Found(typeof(Rigidbody))) {
 				Rigidbody rb = (Rigidbody)o;
 				List<WheelCollider> ws;
 				wheels.TryGetValue(rb, out ws);

@@ -39,6 +39,7 @@ namespace UnityEngine {
 				localScale = new Vector3(scale.x / ps.x, scale.y / ps.y, scale.z / ps.z);
 			}
 			bool nowActive = gameObject.activeInHierarchy;
+			Engine.Changed();
 			if (wasActive != nowActive && !gameObject.isAsset) Engine.ActivationChanged(gameObject, nowActive);
 		}
 
