@@ -8,32 +8,11 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
+using ExitGames.Client.Photon;
 
 // Wire format (the client's ExitGames.Client.Photon.PhotonPeer speaks the same): each frame is an
 // int32 length (little endian) and that many bytes: an op byte, then its fields written with
 // BinaryWriter. Event payloads are opaque to the server: it only relays and buffers them.
-static class Op
-{
-	// client to server
-	public const byte Hello = 1;		// string version
-	public const byte CreateRoom = 2;	// string room, bool visible, bool open, int maxPlayers, string playerName
-	public const byte JoinRoom = 3;		// string room, string playerName
-	public const byte SetRoomProps = 5;	// bool visible, bool open
-	public const byte SetName = 6;		// string playerName
-	public const byte RaiseEvent = 7;	// byte target (0 others, 1 master), bool buffered, int bufferOwner, payload
-	// server to client
-	public const byte Welcome = 101;	// double serverTime
-	public const byte RoomList = 102;	// int count, count x (string name, int playerCount, int maxPlayers, bool open)
-	public const byte Joined = 103;		// string room, bool visible, bool open, int maxPlayers, int yourId, int count, count x (int id, string name)
-	public const byte JoinFailed = 104;	// string reason
-	public const byte CreateFailed = 105;	// string reason
-	public const byte PlayerJoined = 106;	// int id, string name
-	public const byte PlayerLeft = 107;	// int id
-	public const byte PlayerName = 108;	// int id, string name
-	public const byte RoomProps = 109;	// bool visible, bool open
-	public const byte Event = 110;		// int senderId, double serverTime, payload
-}
-
 class Client
 {
 	public TcpClient tcp;
@@ -114,12 +93,12 @@ static class Server
 		BinaryReader r = new BinaryReader(new MemoryStream(frame), Encoding.UTF8);
 		byte op = r.ReadByte();
 		switch (op) {
-		case Op.Hello:
+		case OpCode.Hello:
 			c.version = r.ReadString();
-			Send(c, Op.Welcome, w => w.Write(Now));
+			Send(c, OpCode.Welcome, w => w.Write(Now));
 			SendRoomList(c);
 			break;
-		case Op.CreateRoom: {
+		case OpCode.CreateRoom: {
 			string name = r.ReadString();
 			bool visible = r.ReadBoolean(), open = r.ReadBoolean();
 			int maxPlayers = r.ReadInt32();
@@ -128,7 +107,7 @@ static class Server
 			if (c.version == null || c.room != null) reason = "not in a lobby";
 			else if (FindRoom(c.version, name) != null) reason = "a room named " + name + " exists";
 			if (reason != null) {
-				Send(c, Op.CreateFailed, w => w.Write(reason));
+				Send(c, OpCode.CreateFailed, w => w.Write(reason));
 				break;
 			}
 			Room room = new Room { name = name, version = c.version, visible = visible, open = open, maxPlayers = maxPlayers };
@@ -137,7 +116,7 @@ static class Server
 			Enter(c, room);
 			break;
 		}
-		case Op.JoinRoom: {
+		case OpCode.JoinRoom: {
 			string name = r.ReadString();
 			c.name = r.ReadString();
 			Room room = c.version == null ? null : FindRoom(c.version, name);
@@ -147,29 +126,29 @@ static class Server
 			else if (!room.open) reason = "room " + name + " is closed";
 			else if (room.maxPlayers > 0 && room.players.Count >= room.maxPlayers) reason = "room " + name + " is full";
 			if (reason != null) {
-				Send(c, Op.JoinFailed, w => w.Write(reason));
+				Send(c, OpCode.JoinFailed, w => w.Write(reason));
 				break;
 			}
 			Enter(c, room);
 			break;
 		}
-		case Op.SetRoomProps:
+		case OpCode.SetRoomProps:
 			if (c.room != null) {
 				c.room.visible = r.ReadBoolean();
 				c.room.open = r.ReadBoolean();
 				Room room = c.room;
 				foreach (Client p in room.players)
-					if (p != c) Send(p, Op.RoomProps, w => { w.Write(room.visible); w.Write(room.open); });
+					if (p != c) Send(p, OpCode.RoomProps, w => { w.Write(room.visible); w.Write(room.open); });
 				RoomListChanged(room.version);
 			}
 			break;
-		case Op.SetName:
+		case OpCode.SetName:
 			c.name = r.ReadString();
 			if (c.room != null)
 				foreach (Client p in c.room.players)
-					if (p != c) Send(p, Op.PlayerName, w => { w.Write(c.id); w.Write(c.name); });
+					if (p != c) Send(p, OpCode.PlayerName, w => { w.Write(c.id); w.Write(c.name); });
 			break;
-		case Op.RaiseEvent: {
+		case OpCode.RaiseEvent: {
 			if (c.room == null) break;
 			byte target = r.ReadByte();
 			bool buffered = r.ReadBoolean();
@@ -200,7 +179,7 @@ static class Server
 		c.id = room.nextId++;
 		room.players.Add(c);
 		Console.WriteLine("player " + c.id + " (" + c.name + ") joined room " + room.name + ", " + room.players.Count + " in it");
-		Send(c, Op.Joined, w => {
+		Send(c, OpCode.Joined, w => {
 			w.Write(room.name);
 			w.Write(room.visible);
 			w.Write(room.open);
@@ -213,7 +192,7 @@ static class Server
 			}
 		});
 		foreach (Client p in room.players)
-			if (p != c) Send(p, Op.PlayerJoined, w => { w.Write(c.id); w.Write(c.name); });
+			if (p != c) Send(p, OpCode.PlayerJoined, w => { w.Write(c.id); w.Write(c.name); });
 		foreach (Buffered b in room.buffer) SendEvent(c, b.sender, b.time, b.payload);
 		RoomListChanged(room.version);
 	}
@@ -227,7 +206,7 @@ static class Server
 		room.players.Remove(c);
 		room.buffer.RemoveAll(b => b.owner == c.id);
 		Console.WriteLine("player " + c.id + " (" + c.name + ") left room " + room.name + ", " + room.players.Count + " in it");
-		foreach (Client p in room.players) Send(p, Op.PlayerLeft, w => w.Write(c.id));
+		foreach (Client p in room.players) Send(p, OpCode.PlayerLeft, w => w.Write(c.id));
 		if (room.players.Count == 0) {
 			rooms.Remove(room);
 			Console.WriteLine("room " + room.name + " closed");
@@ -245,7 +224,7 @@ static class Server
 	static void SendRoomList(Client c)
 	{
 		List<Room> listed = rooms.FindAll(x => x.version == c.version && x.visible);
-		Send(c, Op.RoomList, w => {
+		Send(c, OpCode.RoomList, w => {
 			w.Write(listed.Count);
 			foreach (Room x in listed) {
 				w.Write(x.name);
@@ -258,7 +237,7 @@ static class Server
 
 	static void SendEvent(Client c, int sender, double time, byte[] payload)
 	{
-		Send(c, Op.Event, w => { w.Write(sender); w.Write(time); w.Write(payload); });
+		Send(c, OpCode.Event, w => { w.Write(sender); w.Write(time); w.Write(payload); });
 	}
 
 	// A client that cannot be written to is closed; its reader thread then drops it.
