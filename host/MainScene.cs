@@ -27,6 +27,8 @@ public static class MainScene {
 		GameObject competition = Make.Obj("CompetitionManager", env);
 		competition.tag = "CompetitionManager";
 		CompetitionManagerNET race = competition.AddComponent<CompetitionManagerNET>();
+		// its RPCs go through the scene's PhotonView
+		competition.AddComponent<PhotonView>().sceneViewID = 1;
 
 		// Flight cameras, each following its mount on the glider: cockpit (main, on at start), outside, wing tip.
 		GameObject cams = Make.Obj("CameraManager", null);

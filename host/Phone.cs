@@ -72,7 +72,8 @@ public class Phone {
 
 	/// <summary>Runs one frame with the fingers as they are, then moves each finger's phase on.</summary>
 	public void Frame() {
-		if (!fast) {
+		// the network runs in real time, so a phone online is paced even when fast
+		if (!fast || PhotonNetwork.connectionState != ConnectionState.Disconnected) {
 			TimeSpan ahead = nextFrame - DateTime.UtcNow;
 			if (ahead > TimeSpan.Zero) Thread.Sleep(ahead);
 			nextFrame = DateTime.UtcNow.AddSeconds(FrameTime);

@@ -1,5 +1,7 @@
-// The host's start: `dotnet run --project host [-- --scene NAME] [--prefs FILE] [--fast]`, then one command a line on standard input.
+// The host's start: `dotnet run --project host [-- --scene NAME] [--prefs FILE] [--fast]`, then one command a line on standard input; online, the game runs on between commands.
 using System;
+using System.Collections.Concurrent;
+using System.Threading;
 
 public static class Program {
 	public static int Main(string[] args) {
@@ -13,9 +15,25 @@ public static class Program {
 		}
 		Phone phone = new Phone(Console.Out, fast, prefs);
 		phone.Boot(scene);
+		// the typed lines are read on their own thread, so that a phone online goes on in real time between commands
+		BlockingCollection<string> lines = new BlockingCollection<string>();
+		new Thread(() => {
+			string typed;
+			while ((typed = Console.ReadLine()) != null) lines.Add(typed);
+			lines.CompleteAdding();
+		}) { IsBackground = true }.Start();
 		string line;
-		while (!phone.quit && (line = Console.ReadLine()) != null) {
-			phone.Run(line);
+		while (!phone.quit) {
+			if (PhotonNetwork.connectionState == ConnectionState.Disconnected) {
+				if (!lines.TryTake(out line, Timeout.Infinite)) break;
+				phone.Run(line);
+			} else if (lines.TryTake(out line)) {
+				phone.Run(line);
+			} else if (lines.IsCompleted) {
+				break;
+			} else {
+				phone.Frame();
+			}
 		}
 		phone.Quit();
 		return 0;

@@ -12,6 +12,7 @@ public static class Scenes {
 		Engine.buildingAssets = true;
 		try {
 			Prefabs.Register();
+			NetPrefabs.Register();
 		} finally {
 			Engine.buildingAssets = false;
 		}

@@ -34,6 +34,9 @@ public static class Terrains {
 			Quaternion yaw = Quaternion.Euler(0f, i * 90f, 0f);
 			Tile("Slope_" + faces[i], tiles, p.hill + yaw * new Vector3(0f, 400f * Mathf.Sin(20f * Mathf.Deg2Rad), 400f * Mathf.Cos(20f * Mathf.Deg2Rad)), yaw * Quaternion.Euler(20f, 0f, 0f), 800f, ground);
 		}
+		// Each tile's LOD2 and LOD3 textures, by the names LODTerrain loads.
+		foreach (Transform t in tiles.transform) foreach (string level in new[] { "LOD2", "LOD3" })
+			Resources.Register(Path + p.name + "/" + level + "/" + t.name + (t.name.Contains("Terrain") ? "r2048x2048" : ""), Make.Tex(t.name + "_" + level));
 		AutoAddMeshCollider colliders = root.AddComponent<AutoAddMeshCollider>();
 		colliders.parentTransform = tiles.transform;
 		LODTerrainManager lod = root.AddComponent<LODTerrainManager>();
@@ -63,13 +66,13 @@ public static class Terrains {
 			}
 		}
 
-		// Race turn points (shown only in competition mode).
+		// Race turn points (shown only in competition mode), 500 m apart on the start point's heading.
 		GameObject tps = Make.Obj("turnPoints", root);
 		TurnPointManager tpm = tps.AddComponent<TurnPointManager>();
 		tpm.startPoint = start.transform;
 		tpm.TurnPoints = new GameObject[3];
 		for (int i = 0; i < 3; i++) {
-			GameObject tp = Make.Obj("turnPoint" + (i + 1), tps, (i - 1) * 6000f, 600f, 4000f + i * 2000f);
+			GameObject tp = Make.Obj("turnPoint" + (i + 1), tps, 0f, 700f, -2400f + i * 500f);
 			BoxCollider box = tp.AddComponent<BoxCollider>();
 			box.isTrigger = true;
 			box.size = new Vector3(400f, 2000f, 400f);

@@ -13,8 +13,9 @@ public class AudioWillPause : MonoBehaviour {
 	
 	/////////////////
 	
-	// Called once when the physir Manager changes the pause status (Pause or Unpause)
-	// Then it call the method "Pause" while parsing the value (true or false), if true, it mute the audio
+	// The game's pause and resume reach the glider as GamePause and GameResume; they call "Pause", true mutes the audio
+	void GamePause(){ Pause(true); }
+	void GameResume(){ Pause(false); }
 	private void Pause(bool status){
 		// Private, so it is reached only by SendMessage or BroadcastMessage; true mutes this
 		// AudioSource, false unmutes it.

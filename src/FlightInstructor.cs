@@ -93,8 +93,8 @@ public class FlightInstructor : MonoBehaviour {
 
 	}
 	
-	IEnumerator TowStarted() {
-		// Runs only when the instructor is requested, after a 5 s delay.
+	IEnumerator StartLauncher() {
+		// Started by the tow's StartLauncher broadcast; runs only when the instructor is requested, after a 5 s delay.
 		if ( PlayerPrefs.GetInt(Utils.keyRequestInstructor) == 1 ) {
 			yield return new WaitForSeconds(5.0f);
 			naviText.showTexts(instructionTexts9);

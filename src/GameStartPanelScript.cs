@@ -6,6 +6,7 @@ public class GameStartPanelScript : MonoBehaviour {
 	public CameraManager cameraManager;
 	public CameraMover cameraMover;
 	public NaviText naviText;
+	bool lessonGiven;
 	
 	/* Use this for initialization*/
 	void Start () {
@@ -16,16 +17,16 @@ public class GameStartPanelScript : MonoBehaviour {
 		FlightEnvironmentObject.BroadcastMessage("AccelerometerCalibrate");
 		cameraManager.ActiveCamera(0);
 		cameraMover.SetCurrentPos(1);
-		// The instructor request is consumed by a single takeoff, because the key is deleted
-		// below.
+		// The instructor request is consumed by a single takeoff: the key is deleted at the next
+		// start tap, once the tow and release texts have read it.
+		if(lessonGiven) PlayerPrefs.DeleteKey(Utils.keyRequestInstructor);
 		if(PlayerPrefs.GetInt(Utils.keyRequestInstructor) == 1){
+			lessonGiven = true;
 			Debug.Log("Instructor enable");
 			flightInstructor.BroadcastMessage("Takeoff_Procedure");
 		}else{
 			flightInstructor.BroadcastMessage("LetsTakeoff");
 			Debug.Log("No Instructor");
 		}
-		
-		PlayerPrefs.DeleteKey(Utils.keyRequestInstructor);
 	}
 }

@@ -55,6 +55,7 @@ public class NaviText : MonoBehaviour {
 	public void showTexts(string[] texts)
 	{
 		multi_texts = texts;
+		multi_text_counter = 0;
 
 		//total time
 		int totalLen = 0;

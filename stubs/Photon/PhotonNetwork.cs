@@ -48,6 +48,15 @@ public static class PhotonNetwork {
 		get { return state == PeerState.JoinedLobby || state == PeerState.Joining || state == PeerState.Joined; }
 	}
 
+	/// <summary>The link's state: Connecting until the server answers, Connected until it closes, Disconnecting until OnDisconnectedFromPhoton is sent.</summary>
+	public static ConnectionState connectionState {
+		get {
+			if (state == PeerState.Connecting) return ConnectionState.Connecting;
+			if (state != PeerState.Disconnected) return ConnectionState.Connected;
+			return disconnectPending ? ConnectionState.Disconnecting : ConnectionState.Disconnected;
+		}
+	}
+
 	/// <summary>Server time in seconds (whole milliseconds), shared by the clients.</summary>
 	public static double time {
 		get { return Math.Floor((PhotonPeer.LocalTime + timeOffset) * 1000.0) / 1000.0; }
