@@ -32,15 +32,15 @@ public static class AircraftsScene {
 		// The controls ride on the camera; the manager stays outside them, as selecting hides them.
 		GameObject controls = Make.Obj("controls", cam.gameObject, 0f, 0f, 10f);
 		asm.controls = controls;
-		asm.btnBack = LocationsScene.Button("btnBack", controls, -5.5f, 0f, manager, "< Back");
-		asm.btnNext = LocationsScene.Button("btnNext", controls, 5.5f, 0f, manager, "Next >");
-		LocationsScene.Button("btnMainMenu", controls, -5.5f, 4f, manager, "Locations");
+		asm.btnBack = Make.Button("btnBack", controls, -5.5f, 0f, 0f, manager, "< Back");
+		asm.btnNext = Make.Button("btnNext", controls, 5.5f, 0f, 0f, manager, "Next >");
+		Make.Button("btnMainMenu", controls, -5.5f, 4f, 0f, manager, "Locations");
 		GameObject select = Make.Obj("btnSelect", controls, 0f, -3.5f, 0f);
 		asm.btnSelect = select;
-		asm.btnSelectImperial = LocationsScene.Button("btnSelectImperial", select, -2f, 0f, manager, "Select (ft, kt)");
-		asm.btnSelectMetric = LocationsScene.Button("btnSelectMetric", select, 2f, 0f, manager, "Select (m, km/h)");
+		asm.btnSelectImperial = Make.Button("btnSelectImperial", select, -2f, 0f, 0f, manager, "Select (ft, kt)");
+		asm.btnSelectMetric = Make.Button("btnSelectMetric", select, 2f, 0f, 0f, manager, "Select (m, km/h)");
 		// The free build's stand-in for Select: the full version's store page.
-		GameObject full = LocationsScene.Button("tapDownloadFullVersion", controls, 0f, -3.5f, null, "Get the full version").gameObject;
+		GameObject full = Make.Button("tapDownloadFullVersion", controls, 0f, -3.5f, 0f, null, "Get the full version").gameObject;
 		full.AddComponent<promotionManager>();
 		asm.btnFullVersion = full;
 	}

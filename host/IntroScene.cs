@@ -37,8 +37,9 @@ public static class IntroScene {
 		mm.lowResFont = Make.Font("lowRes");
 		mm.hiResFont = Make.Font("hiRes");
 		string[] names = { "tapFreeflight", "tapFlyOnline", "tapRaceOnline", "tapSettings", "tapReadme", "tapSupport", "tapFacebook", "tapRateMe", "tapQuit" };
+		string[] labels = { "FREE FLIGHT", "FLY ONLINE", "RACE ONLINE", "SETTINGS", "README", "SUPPORT", "FACEBOOK", "RATE ME", "QUIT" };
 		for (int i = 0; i < names.Length; i++) {
-			TouchReceiver b = Make.Button(names[i], menu, -5f + (i % 5) * 2.5f, 3f - (i / 5) * 2f, 0f, menu);
+			TouchReceiver b = Make.Button(names[i], menu, -5f + (i % 5) * 2.5f, 3f - (i / 5) * 2f, 0f, menu, labels[i]);
 			b.gameObject.AddComponent<PlayOnTap>();
 			Make.Sound(b.gameObject, "tap", 0.2f);
 		}
@@ -47,15 +48,15 @@ public static class IntroScene {
 		version.txtVersionDisplay = Make.Text("txtVersion", menu, 5f, -4.5f, 0f, "");
 
 		// The in-house ad opens the store of the platform.
-		TouchReceiver ad = Make.Button("adBanner", menu, -5f, -2f, 0f, null);
+		TouchReceiver ad = Make.Button("adBanner", menu, -5f, -2f, 0f, null, "AD");
 		ad.gameObject.AddComponent<InternalAdsManager>();
 
 		// Promotion panel: the full version's store page.
 		GameObject promo = Make.Obj("promotion", menu, 2.5f, -2f, 0f);
 		promotionManager pm = promo.AddComponent<promotionManager>();
 		pm.camMover = mover;
-		Make.Button("tapDownloadFullVersion", promo, 0f, 0f, 0f, promo);
-		Make.Button("tapBack", promo, 2.5f, 0f, 0f, promo);
+		Make.Button("tapDownloadFullVersion", promo, 0f, 0f, 0f, promo, "GET FULL VERSION");
+		Make.Button("tapBack", promo, 2.5f, 0f, 0f, promo, "BACK");
 
 		// Objects shown only in their distribution and mode.
 		Edition("freeEdition", menu, -2f, GameModeManager.GameMode.Free, "Free version");
@@ -71,7 +72,7 @@ public static class IntroScene {
 		GameObject readme = Make.Obj("readme", spots[2]);
 		readme.AddComponent<readmeManager>().camMover = mover;
 		Make.Text("readmeText", readme, 0f, 2f, 0f, "Tilt to steer, tap Ready to launch.");
-		Make.Button("tapBack", readme, 5f, -4f, 0f, readme);
+		Make.Button("tapBack", readme, 5f, -4f, 0f, readme, "BACK");
 
 		Make.Text("loading", spots[3], 0f, 0f, 0f, "Loading...");
 	}

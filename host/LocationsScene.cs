@@ -37,12 +37,12 @@ public static class LocationsScene {
 		// The controls ride on the camera, 10 units ahead of it; the manager stays outside them, as selecting hides them.
 		GameObject controls = Make.Obj("controls", cam.gameObject, 0f, 0f, 10f);
 		lsm.controls = controls;
-		lsm.btnBack = Button("btnBack", controls, -5.5f, 0f, manager, "< Back");
-		lsm.btnNext = Button("btnNext", controls, 5.5f, 0f, manager, "Next >");
-		lsm.btnSelect = Button("btnSelect", controls, 0f, -3.5f, manager, "Select");
-		Button("btnMainMenu", controls, -5.5f, 4f, manager, "Main menu");
+		lsm.btnBack = Make.Button("btnBack", controls, -5.5f, 0f, 0f, manager, "< Back");
+		lsm.btnNext = Make.Button("btnNext", controls, 5.5f, 0f, 0f, manager, "Next >");
+		lsm.btnSelect = Make.Button("btnSelect", controls, 0f, -3.5f, 0f, manager, "Select");
+		Make.Button("btnMainMenu", controls, -5.5f, 4f, 0f, manager, "Main menu");
 		// The free build's stand-in for Select: the full version's store page.
-		GameObject full = Button("tapDownloadFullVersion", controls, 0f, -3.5f, null, "Get the full version").gameObject;
+		GameObject full = Make.Button("tapDownloadFullVersion", controls, 0f, -3.5f, 0f, null, "Get the full version").gameObject;
 		full.AddComponent<promotionManager>();
 		lsm.btnFullVersion = full;
 
@@ -50,13 +50,5 @@ public static class LocationsScene {
 		NetworkStats ns = stats.AddComponent<NetworkStats>();
 		ns.textDisplay = Make.Text("txtPilotsOnline", stats, 0f, 0f, 0f, "Counting pilots...");
 		lsm.netStats = ns;
-	}
-
-	/// <summary>A touch button that shows its label (a text mesh on the button).</summary>
-	public static TouchReceiver Button(string name, GameObject parent, float x, float y, GameObject target, string label) {
-		TouchReceiver b = Make.Button(name, parent, x, y, 0f, target);
-		b.gameObject.AddComponent<MeshRenderer>();
-		b.gameObject.AddComponent<TextMesh>().text = label;
-		return b;
 	}
 }

@@ -93,26 +93,26 @@ public static class MainScene {
 		panel.cameraMover = mover;
 		panel.camManager = camManager;
 		gm.UIInFlightPanel = flight;
-		panel.ReadyForTakeoff = Btn("tapReadyForTakeoff", flight, 0f, 1.5f, -1f, flight, "<< READY >>").gameObject;
-		panel.RaceStart = Btn("tapRaceStart", flight, 0f, 0f, -1f, competition, "START RACE").gameObject;
-		panel.tapChat = Btn("tapChat", flight, -6f, 4.3f, -1f, null, "CHAT").gameObject;
+		panel.ReadyForTakeoff = Make.Button("tapReadyForTakeoff", flight, 0f, 1.5f, -1f, flight, "<< READY >>").gameObject;
+		panel.RaceStart = Make.Button("tapRaceStart", flight, 0f, 0f, -1f, competition, "START RACE").gameObject;
+		panel.tapChat = Make.Button("tapChat", flight, -6f, 4.3f, -1f, null, "CHAT").gameObject;
 		race.tapRaceStart = panel.RaceStart;
 		instructor.ReadyForTakeoff = panel.ReadyForTakeoff;
-		Btn("tapPause", flight, 6f, 4.3f, -1f, flight, "PAUSE");
-		Btn("tapAuto", flight, 4.5f, 4.3f, -1f, flight, "AUTO");
-		Btn("thermal", flight, -1.5f, -4.3f, -1f, thermals, "LIFTS");
-		Btn("viewSwitch", flight, 6f, 3f, -1f, cams, "VIEW");
-		Btn("center", flight, -3f, -4.3f, -1f, env, "CENTER");
-		Btn("hook", flight, 0f, -4.3f, -1f, null, "HOOK").tag = "uiControlHook";
-		Btn("gear", flight, 1.5f, -4.3f, -1f, null, "GEAR").tag = "uiControlGear";
-		TouchReceiver brake = Btn("brake", flight, 3f, -4.3f, -1f, null, "BRAKE");
+		Make.Button("tapPause", flight, 6f, 4.3f, -1f, flight, "PAUSE");
+		Make.Button("tapAuto", flight, 4.5f, 4.3f, -1f, flight, "AUTO");
+		Make.Button("thermal", flight, -1.5f, -4.3f, -1f, thermals, "LIFTS");
+		Make.Button("viewSwitch", flight, 6f, 3f, -1f, cams, "VIEW");
+		Make.Button("center", flight, -3f, -4.3f, -1f, env, "CENTER");
+		Make.Button("hook", flight, 0f, -4.3f, -1f, null, "HOOK").tag = "uiControlHook";
+		Make.Button("gear", flight, 1.5f, -4.3f, -1f, null, "GEAR").tag = "uiControlGear";
+		TouchReceiver brake = Make.Button("brake", flight, 3f, -4.3f, -1f, null, "BRAKE");
 		brake.tag = "uiControlWheelBrake";
 		brake.allowTapHold = true;
 		brake.tapHoldTime = 5;
-		Btn("flapsDn", flight, -6f, 1f, -1f, null, "FLAPS DN").tag = "uiControlFlaps";
-		Btn("flapsUp", flight, -6f, -0.5f, -1f, null, "FLAPS UP").tag = "uiControlFlaps";
-		Btn("eleTrimUp", flight, 6f, 1f, -1f, null, "TRIM UP").tag = "uiControlEleTrim";
-		Btn("eleTrimDown", flight, 6f, -0.5f, -1f, null, "TRIM DN").tag = "uiControlEleTrim";
+		Make.Button("flapsDn", flight, -6f, 1f, -1f, null, "FLAPS DN").tag = "uiControlFlaps";
+		Make.Button("flapsUp", flight, -6f, -0.5f, -1f, null, "FLAPS UP").tag = "uiControlFlaps";
+		Make.Button("eleTrimUp", flight, 6f, 1f, -1f, null, "TRIM UP").tag = "uiControlEleTrim";
+		Make.Button("eleTrimDown", flight, 6f, -0.5f, -1f, null, "TRIM DN").tag = "uiControlEleTrim";
 		Drag("rudder", flight, 0f, -3f, true, false).tag = "uiControlRudder";
 		Drag("spoiler", flight, -6f, -3f, false, true).tag = "uiControlSpoiler";
 		TouchReceiver pad = Drag("zoomPanPad", flight, 0f, 0.5f, true, true);
@@ -139,9 +139,9 @@ public static class MainScene {
 		pauseScript.cameraManager = camManager;
 		pauseScript.cameraMover = mover;
 		Make.Text("pausedText", pause, 0f, 3f, -0.5f, "Paused");
-		Btn("tapResume", pause, 0f, 1f, -1f, pause, "RESUME");
-		Btn("tapRestartGame", pause, 0f, -0.5f, -1f, pause, "RESTART");
-		Btn("tapEndGame", pause, 0f, -2f, -1f, pause, "END GAME");
+		Make.Button("tapResume", pause, 0f, 1f, -1f, pause, "RESUME");
+		Make.Button("tapRestartGame", pause, 0f, -0.5f, -1f, pause, "RESTART");
+		Make.Button("tapEndGame", pause, 0f, -2f, -1f, pause, "END GAME");
 		gm.txtGamePauseNetworkTimeOut = Make.Text("networkTimeOut", pause, 0f, -3.5f, -0.5f, "");
 		Make.Text("loading", spots[3], 0f, 0f, 0f, "Loading...");
 		robots.UI_inflightPanel = panel;
@@ -159,17 +159,9 @@ public static class MainScene {
 		Make.Obj("FPSDisplay", null).AddComponent<FPSDisplayScript>();
 	}
 
-	/// <summary>A button with its label.</summary>
-	static TouchReceiver Btn(string name, GameObject parent, float x, float y, float z, GameObject target, string label) {
-		TouchReceiver tr = Make.Button(name, parent, x, y, z, target);
-		tr.gameObject.AddComponent<MeshRenderer>();
-		tr.gameObject.AddComponent<TextMesh>().text = label;
-		return tr;
-	}
-
 	/// <summary>A drag control: it follows the finger within its travel and reports its offset as output; released, it recentres.</summary>
 	static TouchReceiver Drag(string name, GameObject parent, float x, float y, bool dragX, bool dragY) {
-		TouchReceiver tr = Btn(name, parent, x, y, -1f, null, name == "zoomPanPad" ? "" : name.ToUpper());
+		TouchReceiver tr = Make.Button(name, parent, x, y, -1f, null, name == "zoomPanPad" ? "" : name.ToUpper());
 		tr.allowTap = false;
 		tr.allowDrag = true;
 		tr.autoCenter = name == "rudder";

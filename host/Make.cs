@@ -26,10 +26,14 @@ public static class Make {
 		return tm;
 	}
 
-	/// <summary>A touch button: a box collider and a TouchReceiver that reports taps to the target.</summary>
-	public static TouchReceiver Button(string name, GameObject parent, float x, float y, float z, GameObject target) {
+	/// <summary>A touch button: a box collider and a TouchReceiver that reports taps to the target; a label shows as its text.</summary>
+	public static TouchReceiver Button(string name, GameObject parent, float x, float y, float z, GameObject target, string label = null) {
 		GameObject go = Obj(name, parent, x, y, z);
 		go.AddComponent<BoxCollider>().size = new Vector3(1f, 1f, 0.1f);
+		if (label != null) {
+			go.AddComponent<MeshRenderer>();
+			go.AddComponent<TextMesh>().text = label;
+		}
 		TouchReceiver tr = go.AddComponent<TouchReceiver>();
 		tr.allowTap = true;
 		tr.allowDrag = false;
