@@ -12,14 +12,7 @@ public static class AircraftsScene {
 		for (int i = 0; i < titles.Length; i++) Make.Text("title", spots[i].gameObject, 0f, 2f, 0f, titles[i]);
 		Make.Text("loading", spots[4].gameObject, 0f, 0f, 0f, "Loading...");
 
-		Camera cam = Make.Cam("UICamera", null, 0f, 0f, -10f, true, 5f);
-		cam.tag = "MainCamera";
-		cam.gameObject.AddComponent<AudioListener>();
-		CameraMover mover = cam.gameObject.AddComponent<CameraMover>();
-		mover.positions = spots;
-		TouchInput touch = cam.gameObject.AddComponent<TouchInput>();
-		touch.firstCamera = cam;
-		touch.RayLen = 20f;
+		CameraMover mover = Make.MenuCamera(0f, spots);
 
 		GameObject manager = Make.Obj("AircraftSelectManager", null);
 		AircraftSelectManager asm = manager.AddComponent<AircraftSelectManager>();
@@ -30,7 +23,7 @@ public static class AircraftsScene {
 		asm.aircraftPrefabPaths_Network = new[] { "glider_ASK21_net", "glider_DG808S_net", "glider_HQ2512_net" };
 
 		// The controls ride on the camera; the manager stays outside them, as selecting hides them.
-		GameObject controls = Make.Obj("controls", cam.gameObject, 0f, 0f, 10f);
+		GameObject controls = Make.Obj("controls", mover.gameObject, 0f, 0f, 10f);
 		asm.controls = controls;
 		asm.btnBack = Make.Button("btnBack", controls, -5.5f, 0f, 0f, manager, "< Back");
 		asm.btnNext = Make.Button("btnNext", controls, 5.5f, 0f, 0f, manager, "Next >");

@@ -12,14 +12,7 @@ public static class IntroScene {
 		GameObject[] spots = new GameObject[5];
 		for (int i = 0; i < spots.Length; i++) spots[i] = Make.Obj("position" + i, null, i * 20f, 0f, 0f);
 
-		Camera cam = Make.Cam("UICamera", null, 0f, 0f, -10f, true, 5f);
-		cam.tag = "MainCamera";
-		cam.gameObject.AddComponent<AudioListener>();
-		CameraMover mover = cam.gameObject.AddComponent<CameraMover>();
-		mover.positions = System.Array.ConvertAll(spots, s => s.transform);
-		TouchInput touch = cam.gameObject.AddComponent<TouchInput>();
-		touch.firstCamera = cam;
-		touch.RayLen = 20f;
+		CameraMover mover = Make.MenuCamera(0f, System.Array.ConvertAll(spots, s => s.transform));
 
 		// Splash: the background tap moves to the menu.
 		GameObject splash = Make.Obj("splash", null);

@@ -16,15 +16,8 @@ public static class LocationsScene {
 		}
 
 		// The camera starts at the first location, where the manager's paging starts too.
-		Camera cam = Make.Cam("UICamera", null, 20f, 0f, -10f, true, 5f);
-		cam.tag = "MainCamera";
-		cam.gameObject.AddComponent<AudioListener>();
-		CameraMover mover = cam.gameObject.AddComponent<CameraMover>();
-		mover.positions = spots;
+		CameraMover mover = Make.MenuCamera(20f, spots);
 		mover.currentIndex = 1;
-		TouchInput touch = cam.gameObject.AddComponent<TouchInput>();
-		touch.firstCamera = cam;
-		touch.RayLen = 20f;
 
 		GameObject manager = Make.Obj("LocationsSelectManager", null);
 		LocationsSelectManager lsm = manager.AddComponent<LocationsSelectManager>();
@@ -35,7 +28,7 @@ public static class LocationsScene {
 		lsm.position = 1;
 
 		// The controls ride on the camera, 10 units ahead of it; the manager stays outside them, as selecting hides them.
-		GameObject controls = Make.Obj("controls", cam.gameObject, 0f, 0f, 10f);
+		GameObject controls = Make.Obj("controls", mover.gameObject, 0f, 0f, 10f);
 		lsm.controls = controls;
 		lsm.btnBack = Make.Button("btnBack", controls, -5.5f, 0f, 0f, manager, "< Back");
 		lsm.btnNext = Make.Button("btnNext", controls, 5.5f, 0f, 0f, manager, "Next >");

@@ -60,13 +60,8 @@ public static class MainScene {
 		ui.layer = 9;
 		GameObject[] spots = new GameObject[4];
 		for (int i = 0; i < spots.Length; i++) spots[i] = Make.Obj("uiPosition" + i, ui, i * 20f, 0f, 0f);
-		Camera uiCam = Make.Cam("UICamera", ui, 0f, 0f, -10f, true, 5f);
-		uiCam.depth = 10f;
-		CameraMover mover = uiCam.gameObject.AddComponent<CameraMover>();
-		mover.positions = System.Array.ConvertAll(spots, s => s.transform);
-		TouchInput touch = uiCam.gameObject.AddComponent<TouchInput>();
-		touch.firstCamera = uiCam;
-		touch.RayLen = 20f;
+		CameraMover mover = Make.UICamera(ui, 0f, System.Array.ConvertAll(spots, s => s.transform));
+		mover.camera.depth = 10f;
 		gm.cameraMover = mover;
 
 		// Start panel: loading progress, take-off clearance (covers the panel until the glider is out), then a tap to start.
@@ -125,7 +120,7 @@ public static class MainScene {
 		pad.travelLimitMax = new Vector2(5f, 5f);
 		pad.travelLimitMin = new Vector2(-5f, -5f);
 		TouchReceiverZoomPanExtension zoomPan = pad.gameObject.AddComponent<TouchReceiverZoomPanExtension>();
-		zoomPan.touchInput = touch;
+		zoomPan.touchInput = mover.GetComponent<TouchInput>();
 		zoomPan.touchPanel = pad;
 		foreach (CameraZoomController z in zooms) z.touchReceiverExt = zoomPan;
 		string[] hud = { "uiDisplayAS", "uiDisplayGNDspd", "uiDisplayASL", "uiDisplayAGL", "uiDisplayHDG", "uiDisplayVario", "uiDisplayGlideRatio", "uiDisplayFlapsAngle", "uiDisplayWind" };

@@ -49,6 +49,25 @@ public static class Make {
 		return cam;
 	}
 
+	/// <summary>The orthographic UI camera that moves between the positions and turns touches into raycasts.</summary>
+	public static CameraMover UICamera(GameObject parent, float x, Transform[] positions) {
+		Camera cam = Cam("UICamera", parent, x, 0f, -10f, true, 5f);
+		CameraMover mover = cam.gameObject.AddComponent<CameraMover>();
+		mover.positions = positions;
+		TouchInput touch = cam.gameObject.AddComponent<TouchInput>();
+		touch.firstCamera = cam;
+		touch.RayLen = 20f;
+		return mover;
+	}
+
+	/// <summary>A menu's UI camera is also its main camera and its ears.</summary>
+	public static CameraMover MenuCamera(float x, Transform[] positions) {
+		CameraMover mover = UICamera(null, x, positions);
+		mover.tag = "MainCamera";
+		mover.gameObject.AddComponent<AudioListener>();
+		return mover;
+	}
+
 	public static AudioSource Sound(GameObject go, string clip, float length) {
 		AudioSource source = go.AddComponent<AudioSource>();
 		source.clip = Clip(clip, length);
