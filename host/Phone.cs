@@ -76,7 +76,9 @@ public class Phone {
 		if (!fast || PhotonNetwork.connectionState != ConnectionState.Disconnected) {
 			TimeSpan ahead = nextFrame - DateTime.UtcNow;
 			if (ahead > TimeSpan.Zero) Thread.Sleep(ahead);
-			nextFrame = DateTime.UtcNow.AddSeconds(FrameTime);
+			// a steady 60 a second: a late frame is made up by the next ones, up to a quarter of a second
+			nextFrame = nextFrame.AddSeconds(FrameTime);
+			if (nextFrame < DateTime.UtcNow.AddSeconds(-0.25)) nextFrame = DateTime.UtcNow;
 		}
 		List<Touch> touches = new List<Touch>();
 		foreach (Finger f in fingers) touches.Add(new Touch { fingerId = f.id, position = f.position, phase = f.phase });

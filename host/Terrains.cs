@@ -66,16 +66,16 @@ public static class Terrains {
 			}
 		}
 
-		// Race turn points (shown only in competition mode), 500 m apart on the start point's heading.
+		// Race turn points (shown only in competition mode): 500 m apart on the start point's heading, wide enough for the wind's drift.
 		GameObject tps = Make.Obj("turnPoints", root);
 		TurnPointManager tpm = tps.AddComponent<TurnPointManager>();
 		tpm.startPoint = start.transform;
 		tpm.TurnPoints = new GameObject[3];
 		for (int i = 0; i < 3; i++) {
-			GameObject tp = Make.Obj("turnPoint" + (i + 1), tps, 0f, 700f, -2400f + i * 500f);
+			GameObject tp = Make.Obj("turnPoint" + (i + 1), tps, 0f, 700f, -2600f + i * 500f);
 			BoxCollider box = tp.AddComponent<BoxCollider>();
 			box.isTrigger = true;
-			box.size = new Vector3(400f, 2000f, 400f);
+			box.size = new Vector3(1600f, 2000f, 400f);
 			tp.AddComponent<TurnPoint>();
 			tpm.TurnPoints[i] = tp;
 		}

@@ -6,12 +6,15 @@ using System.IO;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading;
+using UnityEngine;
 using Xunit;
 
 /// <summary>A process started by a test: its printed lines are kept; Dispose kills it and its children.</summary>
 public sealed class Proc : IDisposable {
 	readonly Process process;
-	readonly StringBuilder output = new StringBuilder();
+	readonly List<string> lines = new List<string>();
+	readonly Dictionary<string, int> looked = new Dictionary<string, int>();
+	Timer watch;
 
 	/// <summary>Starts `dotnet DLL ARGS`, with PHOTON_SERVER set to server.</summary>
 	public Proc(string dll, string args, string server) {
@@ -20,15 +23,26 @@ public sealed class Proc : IDisposable {
 		};
 		if (server != null) info.Environment["PHOTON_SERVER"] = server;
 		process = new Process { StartInfo = info };
-		process.OutputDataReceived += (s, e) => { if (e.Data != null) lock (output) output.AppendLine(e.Data); };
-		process.ErrorDataReceived += (s, e) => { if (e.Data != null) lock (output) output.AppendLine("stderr: " + e.Data); };
+		process.OutputDataReceived += (s, e) => { if (e.Data != null) lock (lines) lines.Add(e.Data); };
+		process.ErrorDataReceived += (s, e) => { if (e.Data != null) lock (lines) lines.Add("stderr: " + e.Data); };
 		process.Start();
 		process.BeginOutputReadLine();
 		process.BeginErrorReadLine();
 	}
 
 	public string Output {
-		get { lock (output) return output.ToString(); }
+		get { lock (lines) return string.Join("\n", lines) + "\n"; }
+	}
+
+	/// <summary>Whether it has printed a line with the text; each call looks only at the lines printed since the last one for that text.</summary>
+	public bool Has(string text) {
+		lock (lines) {
+			int from;
+			looked.TryGetValue(text, out from);
+			while (from < lines.Count && !lines[from].Contains(text)) from++;
+			looked[text] = from;
+			return from < lines.Count;
+		}
 	}
 
 	/// <summary>Types the lines into the process.</summary>
@@ -43,10 +57,15 @@ public sealed class Proc : IDisposable {
 		}
 	}
 
+	/// <summary>From now on asks it to show its screen ten times a second, so that a text shown briefly is seen.</summary>
+	public void Watch() {
+		watch = new Timer(_ => Send("show"), null, 0, 100);
+	}
+
 	/// <summary>Waits until the process has printed the text, at most that many seconds; with show, asks it to show its screen ten times a second meanwhile.</summary>
 	public string WaitFor(string text, double seconds, bool show = false) {
 		Stopwatch clock = Stopwatch.StartNew();
-		for (int i = 0; !Output.Contains(text); i++) {
+		for (int i = 0; !Has(text); i++) {
 			Assert.True(clock.Elapsed.TotalSeconds < seconds, "no \"" + text + "\" within " + seconds + " s; printed:\n" + Tail(Output));
 			if (show && i % 2 == 0) Send("show");
 			Thread.Sleep(50);
@@ -61,6 +80,7 @@ public sealed class Proc : IDisposable {
 	}
 
 	public void Dispose() {
+		if (watch != null) watch.Dispose();
 		try {
 			if (!process.HasExited) process.Kill(true);
 			process.WaitForExit(5000);
@@ -85,7 +105,7 @@ public sealed class Online : IDisposable {
 		server = new Proc(dll, "0", null);
 		string printed;
 		try {
-			printed = server.WaitFor("\n", 20);
+			printed = server.WaitFor("listening on", 20);
 		} catch (Exception) {
 			server.Dispose();
 			throw;
@@ -126,15 +146,20 @@ public sealed class Online : IDisposable {
 		foreach (string f in files) File.Delete(f);
 	}
 
-	/// <summary>Runs the in-process game a fifth of a second at a time until it prints the text (a show each time), at most that many seconds.</summary>
+	/// <summary>Runs the in-process game a frame at a time until it prints the text or draws it in the GUI, at most that many seconds.</summary>
 	public static string Until(Game game, string text, double seconds) {
+		return Until(game, chunk => chunk.Contains(text) || GUI.lastFrame.Exists(r => r.ToString().Contains(text)), seconds, "\"" + text + "\"");
+	}
+
+	/// <summary>Runs the in-process game a frame at a time (a show every tenth frame) until done holds for what it printed then, at most that many seconds; returns all it printed.</summary>
+	public static string Until(Game game, Func<string, bool> done, double seconds, string what) {
 		Stopwatch clock = Stopwatch.StartNew();
 		StringBuilder seen = new StringBuilder();
-		while (true) {
-			string chunk = game.Run("wait 0.2", "show");
+		for (int i = 1; ; i++) {
+			string chunk = i % 10 == 0 ? game.Run("wait 0.02", "show") : game.Run("wait 0.02");
 			seen.Append(chunk);
-			if (chunk.Contains(text) || seen.ToString().Contains(text)) return seen.ToString();
-			Assert.True(clock.Elapsed.TotalSeconds < seconds, "no \"" + text + "\" within " + seconds + " s; printed:\n" + Proc.Tail(game.Printed));
+			if (done(chunk)) return seen.ToString();
+			Assert.True(clock.Elapsed.TotalSeconds < seconds, "no " + what + " within " + seconds + " s; printed:\n" + Proc.Tail(game.Printed));
 		}
 	}
 }

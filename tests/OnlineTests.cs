@@ -85,15 +85,15 @@ public class OnlineTests {
 			Assert.True(Vector3.Distance(GameObject.Find(spot).transform.position, other.transform.position) < 2f);
 			Assert.Equal(13, other.gameObject.layer);
 			Assert.NotEqual("Player", other.tag);
-			bob.Send("tap tapStart", "wait 1", "tap viewSwitch");
-			bob.WaitFor("\"Anna\"", 10, true);
+			bob.Send("tap tapStart", "show glider_ASK21_observer(Clone)");
+			bob.WaitFor("glider_ASK21_observer(Clone): position", 5);
 			Assert.True(GameObject.Find("tapChat").activeSelf);
 
 			// Bob's gear goes up: the state bit shows it on Anna's phone; a suspend pauses her glider through PlayerManagerNET
-			bob.Send("tap gear");
+			bob.Send("wait 1", "tap gear");
 			game.Run("wait 4");
 			Assert.True(other.GetComponent<StateSyncNET>().observerLandingGearUp.activeSelf);
-			game.Run("suspend");
+			game.Run("suspend", "wait 1");
 			Assert.Equal(RigidbodyConstraints.FreezeAll, Player().rigidbody.constraints);
 			game.Run("tap tapResume");
 			Assert.Equal(RigidbodyConstraints.None, Player().rigidbody.constraints);
@@ -111,6 +111,7 @@ public class OnlineTests {
 			bob.Send("tap tapPause", "wait 1", "tap tapEndGame");
 			bob.WaitFor("scene: intro", 10);
 			Online.Until(game, "\"Bob has left.\"", 10);
+			game.Run("wait 0.1");
 			Assert.Empty(All<OwnerInfo>());
 			Assert.True(PhotonNetwork.isMasterClient);
 			Assert.Equal(40, All<ThermalObjectNET>().Length);
@@ -188,8 +189,13 @@ public class OnlineTests {
 			bob.Send("tap tapRaceStart");
 			Assert.Contains("\"Race starts in 29\"", Online.Until(game, "\"Race starts in 28\"", 10));
 			Online.Until(game, "\"Race starts in 9\"", 25);
+			// Anna flies on while the others are waited for
 			Proc cid = net.Pilot("main", Online.Flight("Cid", true));
-			Assert.DoesNotContain("Joining room", cid.WaitFor("Create new room", 20));
+			Online.Until(game, _ => cid.Has("Create new room"), 20, "room of Cid's");
+			Assert.DoesNotContain("Joining room", cid.Output);
+			// Bob flies with his spoilers out, so that his own turn point messages come later than Anna's
+			bob.Send("axis Keyboard Spoilers -1");
+			bob.Watch();
 			// at 0 each glider is put at the start, beside it by its player number
 			Rigidbody glider = Player().rigidbody;
 			for (int i = 0; i < 300 && glider.velocity.magnitude < 30f; i++) game.Run("wait 0.05");
@@ -201,15 +207,15 @@ public class OnlineTests {
 			Online.Until(game, "\"Completed task#1\"", 40);
 			Assert.Null(GameObject.Find("turnPoint1"));
 			Assert.NotNull(GameObject.Find("turnPoint2"));
-			bob.WaitFor("\"Anna has completed task#1\"", 10, true);
+			Online.Until(game, _ => bob.Has("\"Anna has completed task#1\""), 10, "task on Bob's phone");
 			Online.Until(game, "\"Race finished!\"", 60);
-			bob.WaitFor("\"Anna has finished the race.\"", 10, true);
+			Online.Until(game, _ => bob.Has("\"Anna has finished the race.\""), 10, "finish on Bob's phone");
 
 			// a restart in a race ends the session
 			game.Run("tap tapPause", "wait 1", "tap tapRestartGame");
 			Online.Until(game, "scene intro", 10);
 			Assert.False(PhotonNetwork.connected);
-			bob.WaitFor("\"Anna has left.\"", 10, true);
+			bob.WaitFor("\"Anna has left.\"", 10);
 		}
 	}
 }
