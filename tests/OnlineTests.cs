@@ -203,12 +203,19 @@ public class OnlineTests {
 			Assert.True(Vector3.Distance(offset, new Vector3(40f, 0f, 40f)) < 5f, "Anna (player 2) starts at " + offset);
 			Assert.True(Mathf.Abs(glider.velocity.magnitude - 35f) < 2f, "speed " + glider.velocity.magnitude);
 
-			// the turn points lie ahead, one shown at a time: each tells Anna, and Bob by her name
-			Online.Until(game, "\"Completed task#1\"", 40);
-			Assert.Null(GameObject.Find("turnPoint1"));
-			Assert.NotNull(GameObject.Find("turnPoint2"));
-			Online.Until(game, _ => bob.Has("\"Anna has completed task#1\""), 10, "task on Bob's phone");
-			Online.Until(game, "\"Race finished!\"", 60);
+			// one turn point shows at a time: each tells Anna, and Bob by her name; she is put just before each
+			// (test-only move), so that drift can't make her miss it
+			for (int n = 1; n <= 3; n++) {
+				Transform tp = GameObject.Find("turnPoint" + n).transform;
+				glider.transform.position = tp.position - Vector3.forward * 40f;
+				glider.transform.rotation = Quaternion.identity;
+				glider.velocity = Vector3.forward * 35f;
+				Online.Until(game, n < 3 ? "\"Completed task#" + n + "\"" : "\"Race finished!\"", 30);
+				if (n > 1) continue;
+				Assert.Null(GameObject.Find("turnPoint1"));
+				Assert.NotNull(GameObject.Find("turnPoint2"));
+				Online.Until(game, _ => bob.Has("\"Anna has completed task#1\""), 10, "task on Bob's phone");
+			}
 			Online.Until(game, _ => bob.Has("\"Anna has finished the race.\""), 10, "finish on Bob's phone");
 
 			// a restart in a race ends the session
