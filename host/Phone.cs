@@ -196,38 +196,15 @@ public class Phone {
 		return go;
 	}
 
-	/// <summary>Where an enabled camera shows the object, in screen pixels; null when none does.</summary>
-	public static Vector2? ScreenPoint(GameObject go, out Camera seenBy) {
-		Vector3 centre = go.collider != null ? go.collider.bounds.center : go.transform.position;
-		List<Camera> cameras = new List<Camera>(Cameras());
-		cameras.Sort((a, b) => b.depth.CompareTo(a.depth));
-		foreach (Camera cam in cameras) {
-			Vector3 p = cam.WorldToScreenPoint(centre);
-			Rect r = new Rect(cam.rect.x * Screen.width, cam.rect.y * Screen.height, cam.rect.width * Screen.width, cam.rect.height * Screen.height);
-			if (p.z >= cam.nearClipPlane && p.z <= cam.farClipPlane && r.Contains(new Vector2(p.x, p.y))) {
-				seenBy = cam;
-				return new Vector2(p.x, p.y);
-			}
-		}
-		seenBy = null;
-		return null;
-	}
-
-	static List<Camera> Cameras() {
-		List<Camera> list = new List<Camera>();
-		foreach (Object o in Object.FindObjectsOfType(typeof(Camera))) {
-			if (((Camera)o).enabled) list.Add((Camera)o);
-		}
-		return list;
-	}
-
-	static bool Seen(Vector3 point) {
-		foreach (Camera cam in Cameras()) {
+	/// <summary>Where the top-most enabled camera that shows the point puts it, in screen pixels; null when none does.</summary>
+	static Vector2? Shown(Vector3 point) {
+		Camera[] cameras = Camera.allCameras;
+		for (int i = cameras.Length - 1; i >= 0; i--) {
+			Camera cam = cameras[i];
 			Vector3 p = cam.WorldToScreenPoint(point);
-			Rect r = new Rect(cam.rect.x * Screen.width, cam.rect.y * Screen.height, cam.rect.width * Screen.width, cam.rect.height * Screen.height);
-			if (p.z >= cam.nearClipPlane && p.z <= cam.farClipPlane && r.Contains(new Vector2(p.x, p.y))) return true;
+			if (p.z >= cam.nearClipPlane && p.z <= cam.farClipPlane && cam.pixelRect.Contains(new Vector2(p.x, p.y))) return new Vector2(p.x, p.y);
 		}
-		return false;
+		return null;
 	}
 
 	/// <summary>Puts a finger down where a camera shows the named object; the object must be active and seen.</summary>
@@ -235,8 +212,7 @@ public class Phone {
 		Vector2? point = null;
 		foreach (GameObject go in Object.FindObjectsOfType(typeof(GameObject))) {
 			if (go.name != name) continue;
-			Camera cam;
-			point = ScreenPoint(go, out cam);
+			point = Shown(go.collider != null ? go.collider.bounds.center : go.transform.position);
 			if (point.HasValue) break;
 		}
 		if (!point.HasValue) {
@@ -271,7 +247,7 @@ public class Phone {
 		foreach (Object o in Object.FindObjectsOfType(typeof(TextMesh))) {
 			TextMesh tm = (TextMesh)o;
 			if (tm.renderer != null && !tm.renderer.enabled) continue;
-			if (string.IsNullOrEmpty(tm.text) || !Seen(tm.transform.position)) continue;
+			if (string.IsNullOrEmpty(tm.text) || !Shown(tm.transform.position).HasValue) continue;
 			sb.AppendLine("  text " + tm.name + ": " + tm.text.Replace("\n", "\\n"));
 		}
 		foreach (GUIRecord r in GUI.lastFrame) sb.AppendLine("  gui " + r);
