@@ -37,7 +37,6 @@ public class Phone {
 		Debug.Logged += OnLog;
 		Application.UrlOpened += OnUrl;
 		Engine.SceneLoading += OnScene;
-		PlayerPrefs.Saved += SavePrefs;
 		if (prefsPath != null && File.Exists(prefsPath)) PlayerPrefs.LoadFrom(prefsPath);
 		Scenes.Register();
 		Engine.LoadScene(scene);
@@ -49,7 +48,6 @@ public class Phone {
 		Debug.Logged -= OnLog;
 		Application.UrlOpened -= OnUrl;
 		Engine.SceneLoading -= OnScene;
-		PlayerPrefs.Saved -= SavePrefs;
 		quit = true;
 	}
 

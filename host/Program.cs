@@ -15,6 +15,8 @@ public static class Program {
 		}
 		Phone phone = new Phone(Console.Out, fast, prefs);
 		phone.Boot(scene);
+		// each start draws other numbers, as Unity's Random does
+		UnityEngine.Random.seed = Environment.TickCount;
 		// the typed lines are read on their own thread, so that a phone online goes on in real time between commands
 		BlockingCollection<string> lines = new BlockingCollection<string>();
 		new Thread(() => {

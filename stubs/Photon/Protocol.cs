@@ -17,10 +17,6 @@ namespace ExitGames.Client.Photon {
 			return m.ToArray();
 		}
 
-		public static object Deserialize(byte[] data) {
-			return Read(new BinaryReader(new MemoryStream(data), Encoding.UTF8));
-		}
-
 		public static void Write(BinaryWriter w, object value) {
 			if (value == null) {
 				w.Write(TNull);

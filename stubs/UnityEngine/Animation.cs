@@ -8,13 +8,11 @@ namespace UnityEngine {
 		Once = 1,
 		Clamp = 1,
 		Loop = 2,
-		PingPong = 4,
-		ClampForever = 8
+		PingPong = 4
 	}
 
 	public enum AnimationBlendMode {
-		Blend,
-		Additive
+		Blend
 	}
 
 	public sealed class AnimationClip : Object {
@@ -50,11 +48,6 @@ namespace UnityEngine {
 			get { return clip.length; }
 		}
 
-		public float normalizedTime {
-			get { return length > 0f ? time / length : 0f; }
-			set { time = value * length; }
-		}
-
 		// Moves time by speed, held inside the clip unless it loops; fades weight.
 		internal void Advance(float dt) {
 			time += speed * dt;
@@ -87,11 +80,6 @@ namespace UnityEngine {
 			}
 			s.clip = clip;
 			s.wrapMode = clip.wrapMode;
-		}
-
-		public AnimationClip GetClip(string name) {
-			AnimationState s = this[name];
-			return s == null ? null : s.clip;
 		}
 
 		AnimationState Find(string name) {

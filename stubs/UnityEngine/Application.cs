@@ -3,13 +3,9 @@ using System;
 
 namespace UnityEngine {
 	public enum RuntimePlatform {
-		OSXEditor = 0,
 		OSXPlayer = 1,
 		WindowsPlayer = 2,
-		WindowsEditor = 7,
-		IPhonePlayer = 8,
-		Android = 11,
-		LinuxPlayer = 13
+		Android = 11
 	}
 
 	public static class Application {
@@ -33,10 +29,6 @@ namespace UnityEngine {
 
 		public static string loadedLevelName {
 			get { return Engine.currentScene; }
-		}
-
-		public static int levelCount {
-			get { return Engine.SceneCount; }
 		}
 
 		/// <summary>Loads the scene at the end of this frame.</summary>

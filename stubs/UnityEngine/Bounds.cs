@@ -26,11 +26,6 @@ namespace UnityEngine {
 			return point.x >= lo.x && point.x <= hi.x && point.y >= lo.y && point.y <= hi.y && point.z >= lo.z && point.z <= hi.z;
 		}
 
-		// Grows the box to include the point.
-		public void Encapsulate(Vector3 point) {
-			SetMinMax(Vector3.Min(min, point), Vector3.Max(max, point));
-		}
-
 		public override string ToString() {
 			return "Center: " + m_Center + ", Extents: " + m_Extents;
 		}

@@ -37,10 +37,6 @@ namespace UnityEngine {
 			}
 		}
 
-		public void ResetAspect() {
-			aspectSet = false;
-		}
-
 		// Half the view's height at distance 1 (perspective) or in world units (orthographic).
 		float HalfHeight(float z) {
 			return orthographic ? orthographicSize : Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad) * z;

@@ -77,10 +77,6 @@ namespace UnityEngine {
 			scenes.Add(new KeyValuePair<string, Action>(name, build));
 		}
 
-		internal static int SceneCount {
-			get { return scenes.Count; }
-		}
-
 		internal static string SceneName(int index) {
 			return index >= 0 && index < scenes.Count ? scenes[index].Key : null;
 		}
@@ -211,7 +207,7 @@ namespace UnityEngine {
 						else Wake(mb);
 					} else {
 						Sleep(mb);
-						StopCoroutines(mb, null);
+						StopCoroutines(mb);
 					}
 				}
 			}
@@ -369,22 +365,15 @@ namespace UnityEngine {
 				Debug.LogError("Coroutine couldn't be started because the the game object '" + mb.name + "' is inactive!");
 				return null;
 			}
-			Coroutine co = new Coroutine { owner = mb, routine = routine, methodName = RoutineName(routine) };
+			Coroutine co = new Coroutine { owner = mb, routine = routine };
 			coroutines.Add(co);
 			Step(co);
 			return co;
 		}
 
-		static string RoutineName(IEnumerator routine) {
-			// The compiler names an iterator's class <Method>d__N.
-			string n = routine.GetType().Name;
-			int a = n.IndexOf('<'), b = n.IndexOf('>');
-			return a >= 0 && b > a ? n.Substring(a + 1, b - a - 1) : n;
-		}
-
-		internal static void StopCoroutines(MonoBehaviour mb, string method) {
+		internal static void StopCoroutines(MonoBehaviour mb) {
 			foreach (Coroutine co in coroutines) {
-				if (co.owner == (object)mb && (method == null || co.methodName == method)) co.done = true;
+				if (co.owner == (object)mb) co.done = true;
 			}
 			coroutines.RemoveAll(c => c.done);
 		}
@@ -469,7 +458,7 @@ namespace UnityEngine {
 			if (mb != null && !mb.destroyed) {
 				Sleep(mb);
 				if (mb.awoken) Call(mb, "OnDestroy");
-				StopCoroutines(mb, null);
+				StopCoroutines(mb);
 				CancelInvoke(mb, null);
 			}
 			c.destroyed = true;

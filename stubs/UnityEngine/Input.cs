@@ -6,8 +6,7 @@ namespace UnityEngine {
 		Began,
 		Moved,
 		Stationary,
-		Ended,
-		Canceled
+		Ended
 	}
 
 	/// <summary>One finger on the screen, in pixels from the bottom left.</summary>
@@ -22,7 +21,7 @@ namespace UnityEngine {
 	public static class Input {
 		static Dictionary<string, float> axes = new Dictionary<string, float>();
 		static Touch[] current = new Touch[0];
-		static bool[] held = new bool[3], down = new bool[3], up = new bool[3];
+		static bool[] down = new bool[3], up = new bool[3];
 
 		static Input() {
 			Engine.Resetting += Reset;
@@ -45,14 +44,6 @@ namespace UnityEngine {
 
 		public static int touchCount {
 			get { return current.Length; }
-		}
-
-		public static Touch GetTouch(int index) {
-			return current[index];
-		}
-
-		public static bool GetMouseButton(int button) {
-			return held[button];
 		}
 
 		public static bool GetMouseButtonDown(int button) {
@@ -79,14 +70,6 @@ namespace UnityEngine {
 			current = next;
 		}
 
-		/// <summary>Presses or lifts a mouse button (0 left, 1 right, 2 middle) for the coming frame.</summary>
-		internal static void SetMouseButton(int button, bool pressed) {
-			if (held[button] == pressed) return;
-			held[button] = pressed;
-			if (pressed) down[button] = true;
-			else up[button] = true;
-		}
-
 		/// <summary>Called by the host after each frame: the mouse's down and up flags last one frame.</summary>
 		internal static void EndFrame() {
 			for (int i = 0; i < down.Length; i++) down[i] = up[i] = false;
@@ -95,7 +78,6 @@ namespace UnityEngine {
 		internal static void Reset() {
 			axes.Clear();
 			current = new Touch[0];
-			held = new bool[3];
 			down = new bool[3];
 			up = new bool[3];
 			acceleration = Vector3.zero;

@@ -22,22 +22,5 @@ namespace UnityEngine {
 			for (int i = 0; i < names.Length; i++) if (names[i] == layerName) return i;
 			return -1;
 		}
-
-		// Name of a layer, or "" when unnamed or out of range.
-		public static string LayerToName(int layer) {
-			if (layer < 0 || layer >= names.Length) return "";
-			return names[layer] ?? "";
-		}
-
-		// Mask with the bits of the named layers; unknown names are ignored.
-		public static int GetMask(params string[] layerNames) {
-			if (layerNames == null) throw new System.ArgumentNullException("layerNames");
-			int mask = 0;
-			foreach (string n in layerNames) {
-				int layer = NameToLayer(n);
-				if (layer != -1) mask |= 1 << layer;
-			}
-			return mask;
-		}
 	}
 }

@@ -1,12 +1,10 @@
 // Stand-in for Unity's Light, LensFlare and GUILayer: switchable components with their settings, as state.
 namespace UnityEngine {
 	public sealed class Light : Behaviour {
-		public float intensity = 1f;
 		public Color color = Color.white;
 	}
 
 	public sealed class LensFlare : Behaviour {
-		public float brightness = 1f;
 		public Color color = Color.white;
 	}
 

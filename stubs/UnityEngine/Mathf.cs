@@ -53,12 +53,6 @@ namespace UnityEngine {
 			return a + DeltaAngle(a, b) * Clamp01(t);
 		}
 
-		// Where value lies between a and b, clamped to 0..1 (0 when a == b).
-		public static float InverseLerp(float a, float b, float value) {
-			if (a == b) return 0f;
-			return Clamp01((value - a) / (b - a));
-		}
-
 		public static float MoveTowards(float current, float target, float maxDelta) {
 			if (Math.Abs(target - current) <= maxDelta) return target;
 			return current + Sign(target - current) * maxDelta;
@@ -100,53 +94,16 @@ namespace UnityEngine {
 		public static float Log10(float f) { return (float)Math.Log10(f); }
 
 		public static float Floor(float f) { return (float)Math.Floor(f); }
-		public static float Ceil(float f) { return (float)Math.Ceiling(f); }
 		// Halves round to the even neighbour (System.Math.Round).
 		public static float Round(float f) { return (float)Math.Round(f); }
-		public static int FloorToInt(float f) { return (int)Math.Floor(f); }
 		public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
 		public static int RoundToInt(float f) { return (int)Math.Round(f); }
-
-		// Equal within a relative tolerance of 1e-6 (or a few Epsilons near zero).
-		public static bool Approximately(float a, float b) {
-			return Math.Abs(b - a) < Math.Max(1E-06f * Math.Max(Math.Abs(a), Math.Abs(b)), Epsilon * 8f);
-		}
-
-		// Critically damped spring toward target over about smoothTime seconds, speed capped at maxSpeed.
-		public static float SmoothDamp(float current, float target, ref float currentVelocity, float smoothTime, float maxSpeed, float deltaTime) {
-			if (deltaTime <= 0f) return current;
-			smoothTime = Math.Max(0.0001f, smoothTime);
-			float omega = 2f / smoothTime;
-			float x = omega * deltaTime;
-			float exp = 1f / (1f + x + 0.48f * x * x + 0.235f * x * x * x);
-			float change = current - target;
-			float originalTarget = target;
-			float maxChange = maxSpeed * smoothTime;
-			change = Clamp(change, -maxChange, maxChange);
-			target = current - change;
-			float temp = (currentVelocity + omega * change) * deltaTime;
-			currentVelocity = (currentVelocity - omega * temp) * exp;
-			float result = target + (change + temp) * exp;
-			// Do not overshoot the original target.
-			if (originalTarget - current > 0f == result > originalTarget) {
-				result = originalTarget;
-				currentVelocity = (result - originalTarget) / deltaTime;
-			}
-			return result;
-		}
 
 		// Invariant-culture number text; like Unity (Mono) a value that rounds to zero prints without a minus sign.
 		internal static string Fmt(float f, string format) {
 			string s = f.ToString(format, System.Globalization.CultureInfo.InvariantCulture);
 			if (s.StartsWith("-") && s.Trim('-', '0', '.') == "") s = s.Substring(1);
 			return s;
-		}
-
-		// Hermite ease between from and to; t clamped to 0..1.
-		public static float SmoothStep(float from, float to, float t) {
-			t = Clamp01(t);
-			t = -2f * t * t * t + 3f * t * t;
-			return to * t + from * (1f - t);
 		}
 	}
 }

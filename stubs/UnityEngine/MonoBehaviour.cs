@@ -7,8 +7,6 @@ namespace UnityEngine {
 		internal bool started;
 		internal bool onEnableCalled;
 
-		public bool useGUILayout = true;
-
 		public void Invoke(string methodName, float time) {
 			Engine.AddInvoke(this, methodName, time, -1f);
 		}
@@ -45,18 +43,6 @@ namespace UnityEngine {
 			}
 			return StartCoroutine((IEnumerator)m.Invoke(this, value != null ? new[] { value } : null));
 		}
-
-		public void StopCoroutine(string methodName) {
-			Engine.StopCoroutines(this, methodName);
-		}
-
-		public void StopAllCoroutines() {
-			Engine.StopCoroutines(this, null);
-		}
-
-		public static void print(object message) {
-			Debug.Log(message);
-		}
 	}
 
 	public class YieldInstruction {
@@ -71,17 +57,10 @@ namespace UnityEngine {
 		}
 	}
 
-	public sealed class WaitForFixedUpdate : YieldInstruction {
-	}
-
-	public sealed class WaitForEndOfFrame : YieldInstruction {
-	}
-
 	/// <summary>A running coroutine; yielding it waits until it ends.</summary>
 	public sealed class Coroutine : YieldInstruction {
 		internal MonoBehaviour owner;
 		internal IEnumerator routine;
-		internal string methodName;
 		internal bool done;
 		internal float resumeTime;
 		internal Coroutine waitingFor;

@@ -7,7 +7,6 @@ namespace UnityEngine {
 		static int nextId = 1;
 		internal int instanceId = nextId++;
 		internal bool destroyed;
-		internal bool destroyPending;
 		string objName = "";
 
 		public string name {
@@ -76,10 +75,6 @@ namespace UnityEngine {
 			Engine.Destroy(obj, t);
 		}
 
-		public static void DestroyImmediate(Object obj) {
-			Engine.DestroyNow(obj);
-		}
-
 		public static void DontDestroyOnLoad(Object target) {
 			GameObject go = target as GameObject;
 			if (target is Component) go = ((Component)target).gameObject;
@@ -101,11 +96,6 @@ namespace UnityEngine {
 				}
 			}
 			return found.ToArray();
-		}
-
-		public static Object FindObjectOfType(Type type) {
-			Object[] all = FindObjectsOfType(type);
-			return all.Length > 0 ? all[0] : null;
 		}
 
 		public static T[] FindObjectsOfType<T>() where T : Object {

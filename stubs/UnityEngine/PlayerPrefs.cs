@@ -7,8 +7,6 @@ using System.IO;
 namespace UnityEngine {
 	public static class PlayerPrefs {
 		static Dictionary<string, object> values = new Dictionary<string, object>();
-		/// <summary>Told when a script saves, so the host can write its file.</summary>
-		public static event Action Saved;
 
 		public static void SetInt(string key, int value) {
 			values[key] = value;
@@ -62,10 +60,6 @@ namespace UnityEngine {
 
 		public static void DeleteAll() {
 			values.Clear();
-		}
-
-		public static void Save() {
-			if (Saved != null) Saved();
 		}
 
 		/// <summary>Reads lines "KEY int|float|string VALUE".</summary>

@@ -144,22 +144,6 @@ namespace UnityEngine {
 			return Normalized(new Quaternion(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t, a.w + (b.w - a.w) * t));
 		}
 
-		// Spherical interpolation along the shorter arc; t clamped to 0..1.
-		public static Quaternion Slerp(Quaternion a, Quaternion b, float t) {
-			t = Mathf.Clamp01(t);
-			float d = Dot(a, b);
-			if (d < 0f) {
-				d = -d;
-				b = new Quaternion(-b.x, -b.y, -b.z, -b.w);
-			}
-			if (d > 0.9995f) return Lerp(a, b, t);
-			double theta = Math.Acos(d);
-			double sin = Math.Sin(theta);
-			float wa = (float)(Math.Sin((1 - t) * theta) / sin);
-			float wb = (float)(Math.Sin(t * theta) / sin);
-			return Normalized(new Quaternion(a.x * wa + b.x * wb, a.y * wa + b.y * wb, a.z * wa + b.z * wb, a.w * wa + b.w * wb));
-		}
-
 		static Quaternion Normalized(Quaternion q) {
 			float m = (float)Math.Sqrt(Dot(q, q));
 			if (m < Mathf.Epsilon) return identity;

@@ -25,36 +25,5 @@ namespace UnityEngine {
 			if (max <= min) return min;
 			return s_Rng.Next(min, max);
 		}
-
-		// Uniform point in the unit ball.
-		public static Vector3 insideUnitSphere {
-			get {
-				while (true) {
-					Vector3 p = new Vector3(Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f));
-					if (p.sqrMagnitude <= 1f) return p;
-				}
-			}
-		}
-
-		// Uniform point in the unit disc.
-		public static Vector2 insideUnitCircle {
-			get {
-				while (true) {
-					Vector2 p = new Vector2(Range(-1f, 1f), Range(-1f, 1f));
-					if (p.sqrMagnitude <= 1f) return p;
-				}
-			}
-		}
-
-		// Uniform point on the unit sphere's surface.
-		public static Vector3 onUnitSphere {
-			get {
-				while (true) {
-					Vector3 p = new Vector3(Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f));
-					float sq = p.sqrMagnitude;
-					if (sq <= 1f && sq > 1E-4f) return p / Mathf.Sqrt(sq);
-				}
-			}
-		}
 	}
 }

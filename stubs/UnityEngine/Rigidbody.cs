@@ -18,8 +18,6 @@ namespace UnityEngine {
 		FreezeRotationX = 16,
 		FreezeRotationY = 32,
 		FreezeRotationZ = 64,
-		FreezePosition = 14,
-		FreezeRotation = 112,
 		FreezeAll = 126
 	}
 
@@ -37,7 +35,6 @@ namespace UnityEngine {
 		bool comSet, inertiaSet;
 		Vector3 comLocal;
 		Vector3 inertia = Vector3.one;
-		Quaternion inertiaRotation = Quaternion.identity;
 		// Accumulated until the next physics step: forces (N), mass-free accelerations, torques (N m), angular accelerations.
 		internal Vector3 forceSum, accelSum, torqueSum, angAccelSum;
 		// Centre of mass and inertia, taken once at the start of each physics step.
@@ -123,11 +120,6 @@ namespace UnityEngine {
 			}
 		}
 
-		public Quaternion inertiaTensorRotation {
-			get { return inertiaRotation; }
-			set { inertiaRotation = value; }
-		}
-
 		public void AddForce(Vector3 force) {
 			AddForce(force, ForceMode.Force);
 		}
@@ -185,11 +177,6 @@ namespace UnityEngine {
 			AddTorque(Vector3.Cross(position - worldCenterOfMass, force), mode);
 		}
 
-		/// <summary>Velocity of a world point moving with the body.</summary>
-		public Vector3 GetPointVelocity(Vector3 worldPoint) {
-			return linearVelocity + Vector3.Cross(angVelocity, worldPoint - worldCenterOfMass);
-		}
-
 		// Unity refuses non-finite input with an error and keeps the old value.
 		bool Finite(Vector3 v, string what) {
 			if (float.IsFinite(v.x) && float.IsFinite(v.y) && float.IsFinite(v.z)) return true;
@@ -231,7 +218,7 @@ namespace UnityEngine {
 
 		// Angular inverse inertia applied to a world vector.
 		internal Vector3 InvInertia(Vector3 w) {
-			Quaternion r = transform.rotation * inertiaRotation;
+			Quaternion r = transform.rotation;
 			Vector3 l = Quaternion.Inverse(r) * w;
 			Vector3 i = stepInertia;
 			return r * new Vector3(l.x / i.x, l.y / i.y, l.z / i.z);

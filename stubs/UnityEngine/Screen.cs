@@ -6,14 +6,10 @@ namespace UnityEngine {
 		public static int sleepTimeout = SleepTimeout.SystemSetting;
 		public static bool autorotateToLandscapeLeft = true;
 		public static bool autorotateToLandscapeRight = true;
-		public static bool autorotateToPortrait = true;
-		public static bool autorotateToPortraitUpsideDown = true;
 	}
 
 	public static class RenderSettings {
 		public static bool fog;
-		public static Color fogColor = Color.gray;
-		public static float fogDensity = 0.01f;
 	}
 
 	public static class SleepTimeout {

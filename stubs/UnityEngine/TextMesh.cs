@@ -4,7 +4,5 @@ namespace UnityEngine {
 		public string text = "";
 		public Color color = Color.white;
 		public Font font;
-		public int fontSize;
-		public float characterSize = 1f;
 	}
 }

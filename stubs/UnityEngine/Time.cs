@@ -21,10 +21,6 @@ namespace UnityEngine {
 			get { return Engine.frameCount; }
 		}
 
-		public static float realtimeSinceStartup {
-			get { return time; }
-		}
-
 		internal static void BeginFrame(float dt) {
 			frameDelta = dt;
 			time += dt;

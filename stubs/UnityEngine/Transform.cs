@@ -85,17 +85,6 @@ namespace UnityEngine {
 			return Find(name);
 		}
 
-		public bool IsChildOf(Transform other) {
-			for (Transform t = this; t != null; t = t.parentTransform) {
-				if (t == other) return true;
-			}
-			return false;
-		}
-
-		public void DetachChildren() {
-			foreach (Transform c in children.ToArray()) c.parent = null;
-		}
-
 		internal void CollectHierarchy(List<GameObject> list) {
 			list.Add(gameObject);
 			foreach (Transform c in children.ToArray()) c.CollectHierarchy(list);
@@ -219,12 +208,6 @@ namespace UnityEngine {
 			Quaternion q = Quaternion.AngleAxis(angle, axis);
 			if (relativeTo == Space.Self) localRotation = localRotation * q;
 			else rotation = q * rotation;
-		}
-
-		public void RotateAround(Vector3 point, Vector3 axis, float angle) {
-			Quaternion q = Quaternion.AngleAxis(angle, axis);
-			position = point + q * (position - point);
-			rotation = q * rotation;
 		}
 
 		/// <summary>The old rotation about a local axis, by an angle in radians.</summary>

@@ -58,8 +58,6 @@ namespace UnityEngine {
 			}
 		}
 
-		public void Normalize() { this = normalized; }
-
 		public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
 		public static float Dot(Vector3 a, Vector3 b) { return a.x * b.x + a.y * b.y + a.z * b.z; }
 
@@ -84,11 +82,6 @@ namespace UnityEngine {
 			float m = d.magnitude;
 			if (m <= maxDistanceDelta || m == 0f) return target;
 			return current + d / m * maxDistanceDelta;
-		}
-
-		public static Vector3 ClampMagnitude(Vector3 vector, float maxLength) {
-			if (vector.sqrMagnitude > maxLength * maxLength) return vector.normalized * maxLength;
-			return vector;
 		}
 
 		public static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
