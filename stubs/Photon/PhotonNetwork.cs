@@ -278,14 +278,7 @@ public static class PhotonNetwork {
 					object[] call = Fit(m.GetParameters(), args, new PhotonMessageInfo(sender, timestamp));
 					if (call == null) continue;
 					found = true;
-					object result;
-					try {
-						result = m.Invoke(mb, call);
-					} catch (TargetInvocationException e) {
-						Debug.LogException(e.InnerException);
-						continue;
-					}
-					if (result is System.Collections.IEnumerator) mb.StartCoroutine((System.Collections.IEnumerator)result);
+					Engine.Call(mb, m, call);
 				}
 			}
 		}

@@ -239,9 +239,13 @@ namespace UnityEngine {
 		/// <summary>Calls a script's callback by name, if it has one; an exception is logged and the frame goes on.</summary>
 		internal static object Call(MonoBehaviour mb, string name, params object[] args) {
 			MethodInfo m = FindMethod(mb.GetType(), name, args.Length == 1);
-			if (m == null) return null;
+			return m == null ? null : Call(mb, m, args);
+		}
+
+		/// <summary>Calls that method of the script; an exception is logged and the frame goes on, an IEnumerator it returns runs as a coroutine.</summary>
+		internal static object Call(MonoBehaviour mb, MethodInfo m, object[] args) {
 			try {
-				object result = args.Length == 0 ? Invoker(m)(mb) : m.Invoke(mb, args);
+				object result = args == null || args.Length == 0 ? Invoker(m)(mb) : m.Invoke(mb, args);
 				if (result is IEnumerator) return StartCoroutine(mb, (IEnumerator)result);
 				return result;
 			} catch (TargetInvocationException e) {

@@ -249,15 +249,7 @@ namespace UnityEngine {
 					MethodInfo m = Find(mb.GetType(), methodName, value);
 					if (m == null) continue;
 					received = true;
-					object[] args = m.GetParameters().Length == 0 ? null : new[] { value };
-					object result;
-					try {
-						result = m.Invoke(mb, args);
-					} catch (TargetInvocationException e) {
-						Debug.LogException(e.InnerException);
-						continue;
-					}
-					if (result is System.Collections.IEnumerator) mb.StartCoroutine((System.Collections.IEnumerator)result);
+					Engine.Call(mb, m, m.GetParameters().Length == 0 ? null : new[] { value });
 				}
 			}
 			if (!received && options == SendMessageOptions.RequireReceiver) {
