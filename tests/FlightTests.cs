@@ -1,6 +1,7 @@
 // The flight scene `main` offline: start, winch launch, flight and instruments, run through the host as a user would.
 using UnityEngine;
 using Xunit;
+using static Game;
 
 public class FlightTests {
 	static readonly string[] Prefs = { "keyLocationName string Terrain_Zeltweg_Austria", "keyPlayerPrefabPathOffline string Prefabs/Aircrafts/glider_DG808S_player" };
@@ -16,14 +17,6 @@ public class FlightTests {
 		Game g = new Game("main", Prefs);
 		Random.seed = 4;
 		return g;
-	}
-
-	static GameObject Player {
-		get { return GameObject.FindGameObjectWithTag("Player"); }
-	}
-
-	static T Of<T>() where T : Component {
-		return Player.GetComponentInChildren<T>();
 	}
 
 	static Transform Part(string path) {

@@ -44,6 +44,16 @@ public sealed class Game : IDisposable {
 		get { return output.ToString(); }
 	}
 
+	/// <summary>The player's glider in the scene.</summary>
+	public static GameObject Player {
+		get { return GameObject.FindGameObjectWithTag("Player"); }
+	}
+
+	/// <summary>That component on the player's glider or its parts.</summary>
+	public static T Of<T>() where T : Component {
+		return Player.GetComponentInChildren<T>();
+	}
+
 	public T Find<T>(string name) where T : Component {
 		GameObject go = GameObject.Find(name);
 		return go != null ? go.GetComponent<T>() : null;

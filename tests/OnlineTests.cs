@@ -32,10 +32,6 @@ public class OnlineTests {
 		return new Vector3(v[0], v[1], v[2]);
 	}
 
-	static GameObject Player() {
-		return GameObject.FindGameObjectWithTag("Player");
-	}
-
 	[Fact]
 	public void PilotsOnlineCountsTheLocationsRoomsAndSelectDisconnects() {
 		using (Online net = new Online())
@@ -94,9 +90,9 @@ public class OnlineTests {
 			game.Run("wait 4");
 			Assert.True(other.GetComponent<StateSyncNET>().observerLandingGearUp.activeSelf);
 			game.Run("suspend", "wait 1");
-			Assert.Equal(RigidbodyConstraints.FreezeAll, Player().rigidbody.constraints);
+			Assert.Equal(RigidbodyConstraints.FreezeAll, Game.Player.rigidbody.constraints);
 			game.Run("tap tapResume");
-			Assert.Equal(RigidbodyConstraints.None, Player().rigidbody.constraints);
+			Assert.Equal(RigidbodyConstraints.None, Game.Player.rigidbody.constraints);
 
 			// Bob's winch launch: his glider moves on Anna's phone where it does on his
 			bob.Send("tap tapReadyForTakeoff");
@@ -197,7 +193,7 @@ public class OnlineTests {
 			bob.Send("axis Keyboard Spoilers -1");
 			bob.Watch();
 			// at 0 each glider is put at the start, beside it by its player number
-			Rigidbody glider = Player().rigidbody;
+			Rigidbody glider = Game.Player.rigidbody;
 			for (int i = 0; i < 300 && glider.velocity.magnitude < 30f; i++) game.Run("wait 0.05");
 			Vector3 offset = glider.position - GameObject.FindGameObjectWithTag("wpStartPoint").transform.position;
 			Assert.True(Vector3.Distance(offset, new Vector3(40f, 0f, 40f)) < 5f, "Anna (player 2) starts at " + offset);

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
+using static Game;
 
 public class PilotTests {
 	// The flight scene with wind from the west (seed 4), the glider out and, if asked, the start panel tapped.
@@ -13,14 +14,6 @@ public class PilotTests {
 		g.Run("wait 6", "tilt 0 0 -1");
 		if (tap) g.Run("tap tapStart", "wait 0.2");
 		return g;
-	}
-
-	static GameObject Player {
-		get { return GameObject.FindGameObjectWithTag("Player"); }
-	}
-
-	static T Of<T>() where T : Component {
-		return Player.GetComponentInChildren<T>();
 	}
 
 	static Transform Tagged(string tag) {
