@@ -82,7 +82,6 @@ public class Phone {
 		foreach (Finger f in fingers) touches.Add(new Touch { fingerId = f.id, position = f.position, phase = f.phase });
 		Input.SetTouches(touches.ToArray());
 		Engine.Frame(FrameTime);
-		Input.EndFrame();
 		fingers.RemoveAll(f => f.phase == TouchPhase.Ended);
 		foreach (Finger f in fingers) f.phase = TouchPhase.Stationary;
 		if (Engine.quitRequested && !quit) {

@@ -1,4 +1,4 @@
-// Stand-in for Unity's Input: the device's tilt, axes, touches and mouse, all fed by the host between frames.
+// Stand-in for Unity's Input: the device's tilt, axes and touches, fed by the host between frames; the phone has no mouse.
 using System.Collections.Generic;
 
 namespace UnityEngine {
@@ -21,7 +21,6 @@ namespace UnityEngine {
 	public static class Input {
 		static Dictionary<string, float> axes = new Dictionary<string, float>();
 		static Touch[] current = new Touch[0];
-		static bool[] down = new bool[3], up = new bool[3];
 
 		static Input() {
 			Engine.Resetting += Reset;
@@ -30,7 +29,10 @@ namespace UnityEngine {
 		/// <summary>The device's acceleration in g; lying flat, face up, it reads (0, 0, -1).</summary>
 		public static Vector3 acceleration { get; internal set; }
 
-		public static Vector3 mousePosition { get; internal set; }
+		/// <summary>The phone has no mouse: it stays at the corner and no button goes down or up.</summary>
+		public static Vector3 mousePosition {
+			get { return Vector3.zero; }
+		}
 
 		/// <summary>An axis's value as the host holds it; 0 when it holds none.</summary>
 		public static float GetAxis(string axisName) {
@@ -47,11 +49,11 @@ namespace UnityEngine {
 		}
 
 		public static bool GetMouseButtonDown(int button) {
-			return down[button];
+			return false;
 		}
 
 		public static bool GetMouseButtonUp(int button) {
-			return up[button];
+			return false;
 		}
 
 		internal static void SetAxis(string axisName, float value) {
@@ -70,18 +72,10 @@ namespace UnityEngine {
 			current = next;
 		}
 
-		/// <summary>Called by the host after each frame: the mouse's down and up flags last one frame.</summary>
-		internal static void EndFrame() {
-			for (int i = 0; i < down.Length; i++) down[i] = up[i] = false;
-		}
-
 		internal static void Reset() {
 			axes.Clear();
 			current = new Touch[0];
-			down = new bool[3];
-			up = new bool[3];
 			acceleration = Vector3.zero;
-			mousePosition = Vector3.zero;
 		}
 	}
 }
