@@ -54,9 +54,10 @@ public class CameraMountZoomPan : MonoBehaviour
 		x = x + touchReceiverExt.panY * _rotationYSense; 
 		y = y + touchReceiverExt.panX * _rotationXSense;
 		
-		// Pitch stops at 80 and at 345 (15 up). Each catch band is 10 degrees wide.
-		if ( x > 80 && x < 90) { x = 80;}
-		if ( x < 345 && x > 335 ) {x = 345;}
+		// Pitch stops at 80 and at 345 (15 up); x is first brought into 0..360.
+		x = Mathf.Repeat(x, 360);
+		if ( x > 80 && x < 180) { x = 80;}
+		if ( x < 345 && x >= 180 ) {x = 345;}
 		
 		t.localEulerAngles = new Vector3(x,y,0);
 		if ( enableZoom )

@@ -8,14 +8,14 @@ public class FPSDisplayScript : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
-		timeA = Time.timeSinceLevelLoad;
-		// Kept across scene loads.
+		timeA = Time.time;
+		// Kept across scene loads, so it counts on the game clock, which a new level does not reset.
 		DontDestroyOnLoad(this);
 	}
 	
 	// Update is called once per frame
 	void Update () {
-		if (Time.timeSinceLevelLoad - timeA <= 1)
+		if (Time.time - timeA <= 1)
 		{
 			fps++;
 		}else
@@ -23,7 +23,7 @@ public class FPSDisplayScript : MonoBehaviour {
 			// Counts frames over roughly one second. The +1 includes the frame that closes the
 			// window.
 			lastFPS = fps + 1;
-			timeA = Time.timeSinceLevelLoad;
+			timeA = Time.time;
 			fps = 0;
 		}
 		

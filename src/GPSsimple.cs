@@ -43,8 +43,8 @@ public class GPSsimple : MonoBehaviour {
 	void SlowUpdate(){
 		if(aircraft.myRigid == null) return ;
 		
-		//cal trk
-		trk = Mathf.RoundToInt( ContAngle(Vector3.forward, aircraft.myRigid.velocity , Vector3.up) );
+		//cal trk from the horizontal velocity only
+		trk = Mathf.RoundToInt( ContAngle(Vector3.forward, new Vector3(aircraft.myRigid.velocity.x, 0, aircraft.myRigid.velocity.z), Vector3.up) );
 		// Maps the signed angle from north into 0 to 359.
 		if(trk<0) trk = trk + 360f;
 

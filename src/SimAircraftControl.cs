@@ -47,6 +47,7 @@ public class SimAircraftControl : MonoBehaviour
 	public float inputAil;
 	public float inputEle;
 	public float inputRud;
+	private float inputRudTouch;
 	public float inputSpoiler;
 	public float inputFlaps;
 
@@ -134,7 +135,8 @@ public class SimAircraftControl : MonoBehaviour
 				inputEle = (Input.acceleration.y + Input.GetAxis(EleInputAxis)) * GlobalInput.inputEleSense - pitchCalibrate + Input.GetAxis(EleTrimInputAxis) + EleInputTrim;
 			// The touch rudder is smoothed toward its target at about 10 per second; the keyboard
 			// input is added without smoothing.
-			inputRud = (Mathf.Lerp(inputRud, -rudderTouchControl.output.x, Time.fixedDeltaTime * 10) + Input.GetAxis(RuddInputAxis)) * GlobalInput.inputRudSense;
+			inputRudTouch = Mathf.Lerp(inputRudTouch, -rudderTouchControl.output.x, Time.fixedDeltaTime * 10);
+			inputRud = (inputRudTouch + Input.GetAxis(RuddInputAxis)) * GlobalInput.inputRudSense;
 		}
 
 		// Spoilers keep reading input even while the autopilot has pilot input disabled.

@@ -77,8 +77,8 @@ public class SimAutoPilot : MonoBehaviour
 				targetPitchAngle = maxPitchAngle;
 			if (targetPitchAngle < -maxPitchAngle)
 				targetPitchAngle = -maxPitchAngle;
-			// Dividing by fwdAirspeed gives infinity or NaN when forward airspeed is zero.
-			control.inputEle = (aircraft.pitchAngle - targetPitchAngle) * pitchGain2 / aircraft.fwdAirspeed;
+			// Divided by forward airspeed, taken as at least 1 m/s so that at rest the input stays finite.
+			control.inputEle = (aircraft.pitchAngle - targetPitchAngle) * pitchGain2 / Mathf.Max(aircraft.fwdAirspeed, 1f);
 
 				heading_curr = aircraft.transform.eulerAngles.y;
 				// Setting heading_hold to -1 captures the current heading as the new target.
@@ -101,7 +101,7 @@ public class SimAutoPilot : MonoBehaviour
 				targetBankAngle = -maxBankAngle;
 
 
-			float bankAngleDiff = (aircraft.bankAngle - targetBankAngle) / aircraft.fwdAirspeed;
+			float bankAngleDiff = (aircraft.bankAngle - targetBankAngle) / Mathf.Max(aircraft.fwdAirspeed, 1f);
 			control.inputAil = bankAngleDiff * bankGain2;
 
 			// The damping gains are the same in both branches, so stability augmentation stays on

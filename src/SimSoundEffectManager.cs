@@ -42,7 +42,7 @@ public class SimSoundEffectManager : MonoBehaviour{
 		if (aircraftControl)
 		{
 			prevFlapPos = aircraftControl.flapPosition;
-			prevGear = animationMixer.gearDown;
+			if (animationMixer) prevGear = animationMixer.gearDown;
 			prevSpoiler = aircraftControl.inputSpoiler;
 
 		}

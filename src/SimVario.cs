@@ -41,6 +41,7 @@ public class SimVario : MonoBehaviour
   void Start() {
     altitude = aircraft.altitude;
     prevAlt = altitude;
+    prevSpd = aircraft.fwdAirspeed;
     audio.Play();
   }
 

@@ -50,7 +50,7 @@ public class TouchReceiver : MonoBehaviour {
 		// While held, TouchDown is re-sent with this object's name every tapHoldTime + 1 steps.
 		// This needs tapHoldTime below counterMax, or the counter wraps first and it never fires.
 		if(down && counter > tapHoldTime && allowTapHold)		{
-			touchEventTarget.BroadcastMessage("TouchDown",name);
+			if(touchEventTarget != null) touchEventTarget.BroadcastMessage("TouchDown",name);
 			counter=0;		}	}
 	void touchDown(Vector3 pos)
 	{
@@ -62,6 +62,8 @@ public class TouchReceiver : MonoBehaviour {
 			downOrgPos=t.position; 
 			down=true; 
 			counter=0;
+			// A new drag starts from zero, so the limit checks compare with this drag's moves only.
+			prevDx = 0; prevDy = 0;
 
 		}
 	}

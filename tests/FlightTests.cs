@@ -219,6 +219,9 @@ public class FlightTests {
 			Assert.True(c.rudder.alpha_control > 2f);
 			g.Run("release", "wait 1");
 			Assert.InRange(c.rudder.alpha_control, -0.5f, 0.5f);
+			g.Run("axis Keyboard Rudder 1", "wait 0.5");
+			Assert.Equal(1f, c.inputRud, 2);
+			g.Run("axis Keyboard Rudder 0");
 
 			AudioSource touchDown = Part("wheelMainL").audio;
 			int plays = touchDown.playCount;

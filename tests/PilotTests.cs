@@ -76,11 +76,14 @@ public class PilotTests {
 			Assert.Equal(60f, cam.fieldOfView);
 			Assert.Equal(0f, pivot.localEulerAngles.y);
 			Assert.Equal(0.5f, pivot.localScale.x);
+			// Looking up stops at 15 degrees, however far the pad is dragged.
+			g.Run("press zoomPanPad", "move 0 40", "move 0 40", "wait 0.5", "release", "press zoomPanPad", "move 0 40", "move 0 40", "wait 0.5", "release");
+			Assert.Equal(345f, pivot.localEulerAngles.x, 3);
 		}
 	}
 
 	[Fact]
-	public void ShakingNeedsThePreferenceTheFpsCounterShows() {
+	public void ShakingNeedsThePreferenceTheFpsCounterShowsInTheNextSceneToo() {
 		foreach (bool on in new[] { false, true }) {
 			using (Game g = Start(true, "CameraShakingEffect int " + (on ? 1 : 0))) {
 				Assert.Matches(@"gui Label \(x:450\.00, y:5\.00[^""]*""(59|60|61)""", g.Show());
@@ -91,6 +94,8 @@ public class PilotTests {
 					Assert.Equal(on ? -0.05f : 0f, Cam(view).rect.x, 4);
 				g.phone.Frame();
 				Assert.Equal(0f, Cam("cockpitCamera").rect.x);
+				g.Run("tap tapPause", "wait 0.5", "tap tapEndGame");
+				for (int i = 0; i < 24; i++) Assert.Matches(@"gui Label \(x:450\.00, y:5\.00[^""]*""(59|60|61)""", g.Run("wait 0.5", "show"));
 			}
 		}
 	}
@@ -197,6 +202,8 @@ public class PilotTests {
 			SimAircraft ac = Of<SimAircraft>();
 			g.Run("tap tapAuto", "wait 0.2");
 			Assert.Equal(15f, Of<SimAutoPilot>().cruiseSpeed);
+			// At rest the elevator input is what the pitch error gives at 1 m/s, not at a speed near zero.
+			Assert.InRange(Of<SimAircraftControl>().inputEle, -6.5f, 6.5f);
 			g.Run("tap tapAuto");
 			Place(Player.transform.position, 600f, 270f, 28f);
 			Player.transform.rotation = Quaternion.Euler(0f, 270f, 30f);
