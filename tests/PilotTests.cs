@@ -86,7 +86,8 @@ public class PilotTests {
 	public void ShakingNeedsThePreferenceTheFpsCounterShowsInTheNextSceneToo() {
 		foreach (bool on in new[] { false, true }) {
 			using (Game g = Start(true, "CameraShakingEffect int " + (on ? 1 : 0))) {
-				Assert.Matches(@"gui Label \(x:450\.00, y:5\.00[^""]*""(59|60|61)""", g.Show());
+				string fps = @"gui Label \(x:450\.00, y:5\.00[^""]*""(59|60|61)""";
+				Assert.Matches(fps, g.Show());
 				// No script of the game calls it: the test stands in for the caller.
 				Tagged("CamManager").GetComponent<CameraManager>().ShakeCameraInOneSecond(0.05f);
 				g.phone.Frame();
@@ -95,7 +96,7 @@ public class PilotTests {
 				g.phone.Frame();
 				Assert.Equal(0f, Cam("cockpitCamera").rect.x);
 				g.Run("tap tapPause", "wait 0.5", "tap tapEndGame");
-				for (int i = 0; i < 24; i++) Assert.Matches(@"gui Label \(x:450\.00, y:5\.00[^""]*""(59|60|61)""", g.Run("wait 0.5", "show"));
+				for (int i = 0; i < 24; i++) Assert.Matches(fps, g.Run("wait 0.5", "show"));
 			}
 		}
 	}
