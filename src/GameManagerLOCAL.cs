@@ -21,7 +21,7 @@ public class GameManagerLOCAL : MonoBehaviour {
 			// The stored path is a Resources path, set elsewhere before the flight scene loads.
 			string playerPrefabPath= PlayerPrefs.GetString(Utils.keyPlayerPrefabPathOffline);
 			Debug.Log("Load player: "+playerPrefabPath);
-			return (GameObject) Instantiate((GameObject) Resources.Load(playerPrefabPath), spawnSpot.position, spawnSpot.rotation);
+			return (GameObject) Instantiate(Resources.Load(playerPrefabPath), spawnSpot.position, spawnSpot.rotation);
 		}
 	}
 }

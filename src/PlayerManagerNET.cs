@@ -70,17 +70,17 @@ public class PlayerManagerNET : Photon.MonoBehaviour
 		{
 			yield return new WaitForSeconds(1f);
 			object[] objs = photonView.instantiationData;
-			base.transform.position = GameObject.Find((string)objs[0]).transform.position;
+			transform.position = GameObject.Find((string)objs[0]).transform.position;
 		}
-		base.gameObject.name += photonView.viewID.ID;
+		gameObject.name += photonView.viewID.ID;
 		if (isRemote)
 		{
-			player = (GameObject)Object.Instantiate(obsrvrPrefab, base.transform.position, base.transform.rotation);
+			player = (GameObject)Instantiate(obsrvrPrefab, transform.position, transform.rotation);
 			player.BroadcastMessage("SetOwnerName", photonView.owner.name);
 		}
 		else
 		{
-			player = (GameObject)Object.Instantiate(playerPrefab, base.transform.position, base.transform.rotation);
+			player = (GameObject)Instantiate(playerPrefab, transform.position, transform.rotation);
 		}
 		targetStateSync = player.GetComponent<StateSyncNET>();
 		playerTransform = player.transform;
@@ -96,9 +96,9 @@ public class PlayerManagerNET : Photon.MonoBehaviour
 	{
 		if (stream.isWriting)
 		{
-			if ((bool)playerTransform)
+			if (playerTransform)
 			{
-				stream.SendNext(playerTransform.rigidbody.position - base.transform.position);
+				stream.SendNext(playerTransform.rigidbody.position - transform.position);
 				stream.SendNext(playerTransform.rigidbody.rotation);
 				stream.SendNext(playerTransform.rigidbody.velocity);
 				stream.SendNext(targetStateSync.state);
@@ -111,10 +111,10 @@ public class PlayerManagerNET : Photon.MonoBehaviour
 		Vector3 velocity = Vector3.zero;
 		Quaternion rot = Quaternion.identity;
 		Vector3 angularVelocity = Vector3.zero;
-		posn = (Vector3)stream.ReceiveNext() + base.transform.position;
+		posn = (Vector3)stream.ReceiveNext() + transform.position;
 		rot = (Quaternion)stream.ReceiveNext();
 		velocity = (Vector3)stream.ReceiveNext();
-		if ((bool)targetStateSync)
+		if (targetStateSync)
 		{
 			// The state value is read only when a sync target exists; without it the value stays
 			// unread in the stream.
@@ -185,13 +185,13 @@ public class PlayerManagerNET : Photon.MonoBehaviour
 	/// </summary>
 	private void OnDestroy()
 	{
-		Object.Destroy(player);
+		Destroy(player);
 		Resources.UnloadUnusedAssets();
 	}
 
 	private void GameRestart(Transform tSpawnSpot)
 	{
-		if ((bool)player)
+		if (player)
 		{
 			player.transform.position = tSpawnSpot.position;
 			player.transform.rotation = tSpawnSpot.rotation;

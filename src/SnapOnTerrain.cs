@@ -21,9 +21,9 @@ public class SnapOnTerrain : MonoBehaviour
 	private void SnapOn()
 	{
 		RaycastHit hitInfo;
-		if (Physics.Raycast(base.transform.position, Vector3.down, out hitInfo))
+		if (Physics.Raycast(transform.position, Vector3.down, out hitInfo))
 		{
-			base.transform.position = hitInfo.point - offset;
+			transform.position = hitInfo.point - offset;
 		}
 	}
 }

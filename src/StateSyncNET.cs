@@ -44,22 +44,22 @@ public class StateSyncNET : MonoBehaviour
 		}
 		if ((state & 1) == 0)
 		{
-			if ((bool)observerLandingGear)
+			if (observerLandingGear)
 			{
 				observerLandingGear.SetActive(true);
 			}
-			if ((bool)observerLandingGearUp)
+			if (observerLandingGearUp)
 			{
 				observerLandingGearUp.SetActive(false);
 			}
 		}
 		else
 		{
-			if ((bool)observerLandingGear)
+			if (observerLandingGear)
 			{
 				observerLandingGear.SetActive(false);
 			}
-			if ((bool)observerLandingGearUp)
+			if (observerLandingGearUp)
 			{
 				observerLandingGearUp.SetActive(true);
 			}

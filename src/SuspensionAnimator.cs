@@ -31,7 +31,7 @@ public class SuspensionAnimator : MonoBehaviour
 		wheelRenderer.RotateAroundLocal(Vector3.right, spinDirection * wc.rpm / 360f);
 		if (wc.GetGroundHit(out wheelhit))
 		{
-			if ((bool)wheelSoundEffect)
+			if (wheelSoundEffect)
 			{
 				// Volume rises with ground speed. For example, 40 gives full volume, and anything
 				// above is clamped by AudioSource to 1.
@@ -47,7 +47,7 @@ public class SuspensionAnimator : MonoBehaviour
 		}
 		else
 		{
-			if ((bool)wheelSoundEffect)
+			if (wheelSoundEffect)
 			{
 				wheelSoundEffect.volume = 0f;
 			}

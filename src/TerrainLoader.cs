@@ -18,7 +18,7 @@ public class TerrainLoader : MonoBehaviour
 		terrain = GameObject.Find(@string);
 		if (terrain == null)
 		{
-			terrain = (GameObject)Object.Instantiate((GameObject)Resources.Load(terrainPath + @string));
+			terrain = (GameObject)Instantiate(Resources.Load(terrainPath + @string));
 			terrain.transform.parent = gameManager.transform;
 		}
 		gameManager.spawnSpots_N = FindSpawnSpots("spawnSpot_N");
