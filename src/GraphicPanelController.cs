@@ -41,10 +41,10 @@ public class GraphicPanelController : MonoBehaviour
 	{
 		// Sets a lower bound, so the low end of a slider clamps. For example, 0.1 × 35000 gives
 		// 3500, which is raised to 10000.
-		float num = Mathf.Max(sld_Vis_Dist.sliderValue * 35000f, 10000f);
-		float num2 = Mathf.Max(sld_Cloud_Vis_Dist.sliderValue * 20000f, 5000f);
-		float num3 = Mathf.Max(sld_Thermal_Vis_Dist.sliderValue * 10000f, 5000f);
-		float num4 = Mathf.Max(sld_DefaultFOV.sliderValue * 80f, 20f);
+		float visibilityDistance = Mathf.Max(sld_Vis_Dist.sliderValue * 35000f, 10000f);
+		float cloudVisDistance = Mathf.Max(sld_Cloud_Vis_Dist.sliderValue * 20000f, 5000f);
+		float thermalVisDistance = Mathf.Max(sld_Thermal_Vis_Dist.sliderValue * 10000f, 5000f);
+		float pilotFOV = Mathf.Max(sld_DefaultFOV.sliderValue * 80f, 20f);
 		if (chk_Env_Fog.isChecked)
 		{
 			GlobalGraphic.EnvFog = 1;
@@ -53,10 +53,10 @@ public class GraphicPanelController : MonoBehaviour
 		{
 			GlobalGraphic.EnvFog = 0;
 		}
-		GlobalGraphic.VisibilityDistance = num;
-		GlobalGraphic.CloudVisDistance = num2;
-		GlobalGraphic.ThermalVisDistance = num3;
-		GlobalGraphic.DefaultPilotFOV = num4;
+		GlobalGraphic.VisibilityDistance = visibilityDistance;
+		GlobalGraphic.CloudVisDistance = cloudVisDistance;
+		GlobalGraphic.ThermalVisDistance = thermalVisDistance;
+		GlobalGraphic.DefaultPilotFOV = pilotFOV;
 		// The texture values 1 to 3 must stay matched with UpdateGUI and with TextureResManager's
 		// cases. An unknown selection leaves the old value in place.
 		switch (pop_Texture_Res.selection)
@@ -72,10 +72,10 @@ public class GraphicPanelController : MonoBehaviour
 			break;
 		}
 		// 0.539957 converts km to nautical miles. For example, 10000 m shows as 10.0 km / 5.4 nm.
-		lbl_Vis_Dist.text = string.Format("{0: 0.0} km / {1: 0.0} nm", num / 1000f, num * 0.539957f / 1000f);
-		lbl_Cloud_Vis_Dist.text = string.Format("{0: 0.0} km / {1: 0.0} nm", num2 / 1000f, num2 * 0.539957f / 1000f);
-		lbl_Thermal_Vis_Dist.text = string.Format("{0: 0.0} km / {1: 0.0} nm", num3 / 1000f, num3 * 0.539957f / 1000f);
-		lbl_DefaultFOV.text = string.Format("{0: 0} Degrees", num4);
+		lbl_Vis_Dist.text = string.Format("{0: 0.0} km / {1: 0.0} nm", visibilityDistance / 1000f, visibilityDistance * 0.539957f / 1000f);
+		lbl_Cloud_Vis_Dist.text = string.Format("{0: 0.0} km / {1: 0.0} nm", cloudVisDistance / 1000f, cloudVisDistance * 0.539957f / 1000f);
+		lbl_Thermal_Vis_Dist.text = string.Format("{0: 0.0} km / {1: 0.0} nm", thermalVisDistance / 1000f, thermalVisDistance * 0.539957f / 1000f);
+		lbl_DefaultFOV.text = string.Format("{0: 0} Degrees", pilotFOV);
 	}
 
 	private void UpdateGUI()

@@ -36,7 +36,7 @@ public class PlayerManagerNET : Photon.MonoBehaviour
 
 	private Rigidbody playerRigid;
 
-	private int c;
+	private int framesOutOfRange;
 
 	public Vector3 playerPosition = Vector3.zero;
 
@@ -107,22 +107,19 @@ public class PlayerManagerNET : Photon.MonoBehaviour
 			// values in that case.
 			return;
 		}
-		Vector3 posn = Vector3.zero;
-		Vector3 velocity = Vector3.zero;
-		Quaternion rot = Quaternion.identity;
 		Vector3 angularVelocity = Vector3.zero;
-		posn = (Vector3)stream.ReceiveNext() + transform.position;
-		rot = (Quaternion)stream.ReceiveNext();
-		velocity = (Vector3)stream.ReceiveNext();
+		Vector3 posn = (Vector3)stream.ReceiveNext() + transform.position;
+		Quaternion rot = (Quaternion)stream.ReceiveNext();
+		Vector3 velocity = (Vector3)stream.ReceiveNext();
 		if (targetStateSync)
 		{
 			// The state value is read only when a sync target exists; without it the value stays
 			// unread in the stream.
 			targetStateSync.state = (int)stream.ReceiveNext();
 		}
-		for (int num = m_BufferedState.Length - 1; num >= 1; num--)
+		for (int i = m_BufferedState.Length - 1; i >= 1; i--)
 		{
-			m_BufferedState[num] = m_BufferedState[num - 1];
+			m_BufferedState[i] = m_BufferedState[i - 1];
 		}
 		State state = default(State);
 		state.timestamp = info.timestamp;
@@ -142,19 +139,19 @@ public class PlayerManagerNET : Photon.MonoBehaviour
 			State state = m_BufferedState[0];
 			// Extrapolates the last snapshot by its age. For example, pos (0,0,0) with velocity
 			// (10,0,0) and an age of 0.2 s gives (2,0,0).
-			float num = (float)(PhotonNetwork.time - state.timestamp);
-			Vector3 vector = state.pos + state.velocity * num;
+			float age = (float)(PhotonNetwork.time - state.timestamp);
+			Vector3 target = state.pos + state.velocity * age;
 			// Within 20 units the copy eases toward the target. Farther away it snaps, but only
 			// after 50 frames in a row stay out of range.
-			if (Vector3.Distance(playerTransform.rigidbody.position, vector) < 20f)
+			if (Vector3.Distance(playerTransform.rigidbody.position, target) < 20f)
 			{
-				playerRigid.position = Vector3.Lerp(playerRigid.position, vector, num / 10f);
-				c = 0;
+				playerRigid.position = Vector3.Lerp(playerRigid.position, target, age / 10f);
+				framesOutOfRange = 0;
 			}
-			else if (++c >= 50)
+			else if (++framesOutOfRange >= 50)
 			{
-				playerRigid.position = vector;
-				c = 0;
+				playerRigid.position = target;
+				framesOutOfRange = 0;
 			}
 			playerRigid.rotation = Quaternion.Lerp(playerRigid.rotation, state.rot, Time.deltaTime * 5f);
 			playerRigid.velocity = state.velocity;

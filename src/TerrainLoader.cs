@@ -14,11 +14,11 @@ public class TerrainLoader : MonoBehaviour
 	/// </summary>
 	private void Start()
 	{
-		string @string = PlayerPrefs.GetString(Utils.keyLocationName);
-		terrain = GameObject.Find(@string);
+		string locationName = PlayerPrefs.GetString(Utils.keyLocationName);
+		terrain = GameObject.Find(locationName);
 		if (terrain == null)
 		{
-			terrain = (GameObject)Instantiate(Resources.Load(terrainPath + @string));
+			terrain = (GameObject)Instantiate(Resources.Load(terrainPath + locationName));
 			terrain.transform.parent = gameManager.transform;
 		}
 		gameManager.spawnSpots_N = FindSpawnSpots("spawnSpot_N");

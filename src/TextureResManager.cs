@@ -36,32 +36,32 @@ public class TextureResManager : MonoBehaviour
 
 	private void Once()
 	{
-		int num = 3;
+		int resolution = 3;
 		if (testMode == TestMode.QuatRes)
 		{
 			Debug.LogWarning("Testing Quarter Resolution");
-			num = 3;
+			resolution = 3;
 		}
 		else if (testMode == TestMode.HalfRes)
 		{
 			Debug.LogWarning("Testing Half Resolution");
-			num = 2;
+			resolution = 2;
 		}
 		else if (testMode == TestMode.FullRes)
 		{
 			Debug.LogWarning("Testing Full Resolution");
-			num = 1;
+			resolution = 1;
 		}
 		else
 		{
 			// A missing preference reads as 0, which matches no case and leaves the textures
 			// unchanged.
-			num = PlayerPrefs.GetInt(Utils.keyTextureResolution);
+			resolution = PlayerPrefs.GetInt(Utils.keyTextureResolution);
 		}
 		// The path arrays must be index-aligned with materials and at least as long.
 		for (int i = 0; i < materials.Length; i++)
 		{
-			switch (num)
+			switch (resolution)
 			{
 			case 1:
 				materials[i].mainTexture = (Texture)Resources.Load(orgPath + FullRes_Textures_path[i]);
