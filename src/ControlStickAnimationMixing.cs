@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 
 //CONTROL ANIMATION FOR MIXING//
@@ -20,8 +19,6 @@ public class ControlStickAnimationMixing : MonoBehaviour {
 	public float ail_Sense = -20.0f; //aileron control sensitivity
 	public float ele_Sense = -20.0f; //elevator control sensitivity
 	
-	static Dictionary<string, int> bf;
-
 	void Start () {
 		TouchReceiver gearControl = GameObject.FindGameObjectWithTag("uiControlGear").GetComponent<TouchReceiver>();
 		gearControl.touchEventTarget = this.gameObject;

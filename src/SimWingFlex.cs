@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 
 public class SimWingFlex : MonoBehaviour {
@@ -13,8 +12,6 @@ public class SimWingFlex : MonoBehaviour {
 	public string rotateAxis = "Z";
 
 	private float angle;
-	
-	private static Dictionary<string, int> ax;
 	
 	void Start(){
 		if (wingJoint){	
