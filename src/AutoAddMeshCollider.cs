@@ -36,7 +36,7 @@ public class AutoAddMeshCollider : MonoBehaviour {
 		if (countProgress) {
 			// Taken before the increment, e.g. 5 of 20 children done shows 25%; the text is hidden
 			// at the end, so 100% never shows.
-			counterText.text = Mathf.Round((float)counter / (float)parentTransform.childCount * 100f).ToString() + "%";
+			counterText.text = Mathf.Round((float)counter / parentTransform.childCount * 100f).ToString() + "%";
 		}
 
 

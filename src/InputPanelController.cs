@@ -55,7 +55,7 @@ public class InputPanelController : MonoBehaviour
 		// Abs before the sign is applied keeps the result right whatever the previous sign was.
 		if (chk_Roll_Invert.isChecked)
 		{
-			GlobalInput.inputAilSense = 0f - Mathf.Abs(GlobalInput.inputAilSense);
+			GlobalInput.inputAilSense = -Mathf.Abs(GlobalInput.inputAilSense);
 		}
 		else
 		{
@@ -63,7 +63,7 @@ public class InputPanelController : MonoBehaviour
 		}
 		if (chk_Pitch_Invert.isChecked)
 		{
-			GlobalInput.inputEleSense = 0f - Mathf.Abs(GlobalInput.inputEleSense);
+			GlobalInput.inputEleSense = -Mathf.Abs(GlobalInput.inputEleSense);
 		}
 		else
 		{
@@ -71,7 +71,7 @@ public class InputPanelController : MonoBehaviour
 		}
 		if (chk_Yaw_Invert.isChecked)
 		{
-			GlobalInput.inputRudSense = 0f - Mathf.Abs(GlobalInput.inputRudSense);
+			GlobalInput.inputRudSense = -Mathf.Abs(GlobalInput.inputRudSense);
 		}
 		else
 		{
@@ -79,7 +79,7 @@ public class InputPanelController : MonoBehaviour
 		}
 		if (chk_Throttle_Invert.isChecked)
 		{
-			GlobalInput.inputThrottleSense = 0f - Mathf.Abs(GlobalInput.inputThrottleSense);
+			GlobalInput.inputThrottleSense = -Mathf.Abs(GlobalInput.inputThrottleSense);
 		}
 		else
 		{
@@ -89,7 +89,7 @@ public class InputPanelController : MonoBehaviour
 		// the head-yaw value. UpdateGUI reads them back with the same pairing.
 		if (chk_HeadYaw_Invert.isChecked)
 		{
-			GlobalInput.inputHeadPitchSense = 0f - Mathf.Abs(GlobalInput.inputHeadPitchSense);
+			GlobalInput.inputHeadPitchSense = -Mathf.Abs(GlobalInput.inputHeadPitchSense);
 		}
 		else
 		{
@@ -97,7 +97,7 @@ public class InputPanelController : MonoBehaviour
 		}
 		if (chk_HeadPitch_Invert.isChecked)
 		{
-			GlobalInput.inputHeadYawSense = 0f - Mathf.Abs(GlobalInput.inputHeadYawSense);
+			GlobalInput.inputHeadYawSense = -Mathf.Abs(GlobalInput.inputHeadYawSense);
 		}
 		else
 		{

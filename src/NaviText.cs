@@ -141,7 +141,7 @@ public class NaviText : MonoBehaviour {
 
 		if(isEnabledTextures && multi_textures != null && textureToDisplay != null){
 			
-			GUI.DrawTexture(new Rect(0, 0, (float)Screen.width, (float)Screen.height), textureToDisplay);
+			GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), textureToDisplay);
 		}
 	}
 

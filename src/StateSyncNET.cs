@@ -24,7 +24,7 @@ public class StateSyncNET : MonoBehaviour
 	{
 		if (isUp)
 		{
-			state |= 1;
+			state |= LANDING_GEAR;
 		}
 		else
 		{
@@ -42,7 +42,7 @@ public class StateSyncNET : MonoBehaviour
 		{
 			return;
 		}
-		if ((state & 1) == 0)
+		if ((state & LANDING_GEAR) == 0)
 		{
 			if (observerLandingGear)
 			{
