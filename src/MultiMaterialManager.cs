@@ -19,25 +19,25 @@ public class MultiMaterialManager : MonoBehaviour {
 
 		int res = PlayerPrefs.GetInt (Utils.keyTextureResolution);
 
-		Material targetTexture = null;
+		Material targetMaterial = null;
 		switch (res) {
 
 		case 1: //full res
-			targetTexture = FullResMaterial;
+			targetMaterial = FullResMaterial;
 			break;
 		case 2: //half res
-			targetTexture = HalfResMaterial;
+			targetMaterial = HalfResMaterial;
 			break;
 		case 3: //quat res
-			targetTexture = QuaResMaterial;
+			targetMaterial = QuaResMaterial;
 			break;
 		}
 
 
 		// Any value other than 1 to 3 leaves the materials unchanged.
-		if(targetTexture){
+		if(targetMaterial){
 			foreach(GameObject g in Targets){
-				g.GetComponent<Renderer>().material = targetTexture;
+				g.GetComponent<Renderer>().material = targetMaterial;
 			}
 		}
 	}

@@ -147,13 +147,13 @@ public class SimAircraftControl : MonoBehaviour
 		bankOffset = inputAil * AilInputGain / ((aircraft.vFuseAirSpeed.magnitude + 1) * controlSpeedSens);
 		pitchOffset = inputEle * EleInputGain / ((aircraft.vFuseAirSpeed.magnitude + 1) * controlSpeedSens);
 
-		Vector3 vAngVelLocaL = transform.InverseTransformDirection(aircraft.myRigid.angularVelocity);
-		float yawAngSpeed = vAngVelLocaL.z;
-		float pitchAngSpeed = vAngVelLocaL.x;
+		Vector3 vAngVelLocal = transform.InverseTransformDirection(aircraft.myRigid.angularVelocity);
+		float rollAngSpeed = vAngVelLocal.z;
+		float pitchAngSpeed = vAngVelLocal.x;
 
 		// A rate-damping term opposes the rotation rate about local z. The two ailerons are kept
 		// exactly antisymmetric.
-		ailLeft.alpha_control = -yawAngSpeed * bankGain + bankOffset;
+		ailLeft.alpha_control = -rollAngSpeed * bankGain + bankOffset;
 		ailRight.alpha_control = -ailLeft.alpha_control;
 
 		eleLeft.alpha_control = pitchAngSpeed * pitchGain + pitchOffset;

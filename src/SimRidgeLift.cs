@@ -22,16 +22,16 @@ public class SimRidgeLift : MonoBehaviour
 	void FixedUpdate()
 	{
 		// The magnitude is taken before vWind is refreshed, so it lags wind changes by one step.
-		float airSpeed = vWind.magnitude;
+		float windSpeed = vWind.magnitude;
 		vWind = aircraft.vWind;
 		// The ray reach grows with wind: 30 m per m/s, so a 5 m/s wind senses terrain up to 150 m
 		// below.
-		if (airSpeed > 0 && Physics.Raycast(t.position, -Vector3.up, out hit, airSpeed * maxAGLfactor, terrainLayer.value)) {
+		if (windSpeed > 0 && Physics.Raycast(t.position, -Vector3.up, out hit, windSpeed * maxAGLfactor, terrainLayer.value)) {
 			Debug.DrawRay(t.position, hit.normal, Color.red);
 			Debug.DrawRay(t.position, vWind, Color.blue);
 			// Horizontal dot product of the slope normal and wind direction; the sign depends on
 			// whether the wind meets the slope windward or leeward.
-			lift = (hit.normal.normalized.x * vWind.normalized.x + hit.normal.normalized.z * vWind.normalized.z) * airSpeed * liftFactor;
+			lift = (hit.normal.normalized.x * vWind.normalized.x + hit.normal.normalized.z * vWind.normalized.z) * windSpeed * liftFactor;
 		} else {
 			lift = 0;
 		}

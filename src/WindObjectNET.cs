@@ -12,8 +12,8 @@ public class WindObjectNET : Photon.MonoBehaviour {
 		// creating client's copy is set there instead.
 		if(isRemote)
 		{
-			GameObject tmpWind = GameObject.FindGameObjectWithTag("WindManager");
-			gameObject.transform.parent = tmpWind.transform;
+			GameObject windManager = GameObject.FindGameObjectWithTag("WindManager");
+			gameObject.transform.parent = windManager.transform;
 
 			object[] instantiationData = photonView.instantiationData;
 			simWind.windDir = (SimWind.WindDirection)instantiationData[0];
