@@ -69,6 +69,9 @@ public class SimAutoPilot : MonoBehaviour
 
 		if (activate) {
 			control.enablePilotInput = false;
+			// Both surface inputs are divided by forward airspeed, taken as at least 1 m/s so that
+			// at rest they stay finite.
+			float controlSpeed = Mathf.Max(aircraft.fwdAirspeed, 1f);
 
 			// A speed error sets the target pitch: 10 degrees per m/s above cruise, limited to
 			// ±maxPitchAngle. The sign convention comes from pitchAngle being positive nose-up.
@@ -77,8 +80,7 @@ public class SimAutoPilot : MonoBehaviour
 				targetPitchAngle = maxPitchAngle;
 			if (targetPitchAngle < -maxPitchAngle)
 				targetPitchAngle = -maxPitchAngle;
-			// Divided by forward airspeed, taken as at least 1 m/s so that at rest the input stays finite.
-			control.inputEle = (aircraft.pitchAngle - targetPitchAngle) * pitchGain2 / Mathf.Max(aircraft.fwdAirspeed, 1f);
+			control.inputEle = (aircraft.pitchAngle - targetPitchAngle) * pitchGain2 / controlSpeed;
 
 				heading_curr = aircraft.transform.eulerAngles.y;
 				// Setting heading_hold to -1 captures the current heading as the new target.
@@ -101,7 +103,7 @@ public class SimAutoPilot : MonoBehaviour
 				targetBankAngle = -maxBankAngle;
 
 
-			float bankAngleDiff = (aircraft.bankAngle - targetBankAngle) / Mathf.Max(aircraft.fwdAirspeed, 1f);
+			float bankAngleDiff = (aircraft.bankAngle - targetBankAngle) / controlSpeed;
 			control.inputAil = bankAngleDiff * bankGain2;
 
 			// The damping gains are the same in both branches, so stability augmentation stays on
